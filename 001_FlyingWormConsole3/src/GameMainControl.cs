@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameMainControl : UIPanelItem
+{
+   
+    public Text T_Scroe;
+    public Text T_COMBO;
+    public Text T_Combopara;
+    public Slider slider;
+    // Use this for initialization
+    void Start()
+    {
+       
+      
+
+    }
+    public override void Init()
+    {
+        base.Init();
+      
+        T_Scroe.enabled = true;
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        UIMaingame();
+    }
+    float timeD;
+    public void UIMaingame()
+    {
+        T_Scroe.enabled = true;
+        T_Scroe.text = ParameterData.curScore + " PTS";
+        T_COMBO.text = ParameterData.combo.ToString();
+        T_Combopara.text = ParameterData.comboParamater.ToString();
+
+        // Elapsed time only counts while this panel updates. The fill ratio passes 1 if the song
+        // runs past BgMlongTime.
+        timeD = timeD + Time.deltaTime;
+        slider.value = timeD / ParameterData.BgMlongTime;
+        m_progree.material.SetFloat("_Fill",timeD / ParameterData.BgMlongTime);
+    }
+    public Renderer m_progree;
+
+}
