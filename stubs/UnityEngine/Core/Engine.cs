@@ -430,19 +430,13 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
+        /// <summary>Unloads the scene as Unity does (OnDisable, OnDestroy), then forgets everything.</summary>
         internal static void Reset()
         {
+            s_Loading = false;
             foreach (GameObject root in s_Roots.ToArray())
             {
-                foreach (GameObject go in Walk(root.transform, false))
-                {
-                    foreach (Component c in go.m_Components)
-                    {
-                        c.m_Destroyed = true;
-                        c.OnObjectDestroyed();
-                    }
-                    go.m_Destroyed = true;
-                }
+                DestroyNow(root);
             }
             s_Roots.Clear();
             s_Behaviours.Clear();

@@ -1,0 +1,21 @@
+// Stand-in for the Unity engine: UI Image (its sprite and colour; no pixels are drawn).
+namespace UnityEngine.UI
+{
+    public class Image : Graphic
+    {
+        [SerializeField]
+        Sprite m_Sprite;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        /// <summary>The sprite's texture, or null without a sprite.</summary>
+        public Texture mainTexture
+        {
+            get { return m_Sprite == null ? null : m_Sprite.texture; }
+        }
+    }
+}
