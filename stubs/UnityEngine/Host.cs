@@ -88,8 +88,13 @@ namespace UnityEngine
         /// <summary>Runs frames of 1/30 s each.</summary>
         public static void Step(int frames = 1)
         {
-            for (int i = 0; i < frames && !Engine.s_QuitRequested; i++)
+            for (int i = 0; i < frames; i++)
             {
+                if (Engine.s_QuitRequested)
+                {
+                    Engine.SendQuit();
+                    return;
+                }
                 Engine.Frame(1f / FramesPerSecond);
             }
         }

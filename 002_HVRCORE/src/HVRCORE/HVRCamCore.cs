@@ -783,7 +783,7 @@ namespace HVRCORE
                     if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android)
                     {
                         rightFoveatedCamera.depth = HVRDefCore.m_RightFoveatedCamDepth;
-                        rightFoveatedCamera.targetTexture = HVRRenderMgrCore.GetFoveatedCamTexture(true);
+                        rightFoveatedCamera.targetTexture = HVRRenderMgrCore.GetFoveatedCamTexture(false);
 
                     }
                 }

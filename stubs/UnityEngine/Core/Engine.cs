@@ -422,12 +422,18 @@ namespace UnityEngine
             Broadcast("OnGUI", null);
             Coroutines.RunEndOfFrame();
             ProcessDestroys();
+            SendQuit();
+            Input.EndFrame();
+        }
+
+        /// <summary>After Application.Quit, every script gets OnApplicationQuit once.</summary>
+        internal static void SendQuit()
+        {
             if (s_QuitRequested && !s_QuitSent)
             {
                 s_QuitSent = true;
                 BroadcastApplication("OnApplicationQuit", null);
             }
-            Input.EndFrame();
         }
 
         /// <summary>Unloads the scene as Unity does (OnDisable, OnDestroy), then forgets everything.</summary>

@@ -1,0 +1,155 @@
+using System.Linq;
+using System.Text.Json;
+using System.Threading.Tasks;
+using HVRCORE;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The SDK's other jobs (H6 to H10) on the headset stand-in.</summary>
+public class SdkTests
+{
+    public SdkTests()
+    {
+        TestHost.Reset();
+    }
+
+    [Fact]
+    public void ExtraCameraTakesItsEyesViewSplitsTheLayersAndFollowsTheEye()
+    {
+        GameObject rig = null, ext = null;
+        Camera cam = null;
+        Host.BuildScene(() =>
+        {
+            rig = new GameObject("HVRCamera");
+            rig.AddComponent<HVRRenderMgrCore>();
+            ext = new GameObject("UI Camera");
+            ext.transform.SetParent(rig.transform);
+            cam = ext.AddComponent<Camera>();
+            cam.cullingMask = 1 << 5;
+            TestHost.Set(ext.AddComponent<HVRExtCamCore>(), "eyeType", HVRExtCamCore.EyeType.rightEye);
+        });
+        Host.Step(2);
+        Camera right = rig.transform.Find("Right Camera").GetComponent<Camera>();
+        Assert.Equal(95f, cam.fieldOfView);
+        Assert.Equal(CameraClearFlags.Depth, right.clearFlags);
+        Assert.Equal(0, right.cullingMask & (1 << 5));
+        Assert.Same(cam, HVRExtCamContainer.GetExtCamera(0).mCamera);
+
+        HVRDevice.HelmetPosition = new Vector3(0, 2, 0);
+        Host.Step();
+        Assert.Equal(right.transform.localPosition, ext.transform.localPosition);
+        Assert.Same(right.targetTexture, cam.targetTexture);
+        Object.DestroyImmediate(ext);
+        Assert.Equal(0, HVRExtCamContainer.GetNums());
+    }
+
+    [Fact]
+    public void FpsPropertyShowsTheVersionAndFrameRates()
+    {
+        Host.SetSystemProperty("hvr.unity.prop", "1");
+        TestHost.BuildRig();
+        Host.Step(60);
+        Assert.Contains(Host.ScreenText(), s => System.Text.RegularExpressions.Regex.IsMatch(s, @"^v3\.0\.0\.30\n Submit:[1-9]\d*\n SecRender:[1-9]\d*$"));
+    }
+
+    [Fact]
+    public void PerformanceOverlayShowsTheDeviceAndTogglesWithBackPlusTrigger()
+    {
+        Host.SetSystemProperty("hvr.unity.prop", "3");
+        Host.SetSystemProperty("sys.thermal.vr_warning_level", "3");
+        HVRDevice.Left.Rotation = Quaternion.Euler(0, 90, 0);
+        TestHost.BuildRig();
+        Host.Step(15);
+        var shown = Host.ScreenText();
+        Assert.Contains("Version: v3.0.0.30", shown);
+        Assert.Contains("Controller: 90.0°", shown);
+        Assert.Contains("ThermalLevel: 3", shown);
+        Assert.Contains("PriRes: 1080×1080", shown);
+        Assert.DoesNotContain(shown, s => s.Contains("Submit:") && s.StartsWith("v3"));
+
+        HVRDevice.Left.SetPressed(ButtonType.ButtonBack, true);
+        HVRDevice.Left.SetPressed(ButtonType.ButtonTrigger, true);
+        Host.Step();
+        Assert.DoesNotContain("Version: v3.0.0.30", Host.ScreenText());
+    }
+
+    static string Ask(string key)
+    {
+        Task<string> answer = Task.Run(() => Host.AskDfx(key));
+        while (!answer.Wait(1))
+        {
+            Host.Step();
+        }
+        return answer.Result;
+    }
+
+    [Fact]
+    public void DfxGivesTheSceneTreeAndWhatAControllerPointsAt()
+    {
+        Host.SetSystemProperty("hvr.unity.prop", "4");
+        Host.BuildScene(() =>
+        {
+            new GameObject("HVRCamera").AddComponent<HVRRenderMgrCore>();
+            new GameObject("RightController");
+            new GameObject("LeftController").transform.rotation = Quaternion.Euler(0, 180, 0);
+            GameObject target = new GameObject("Target");
+            target.transform.position = new Vector3(0, 0, 5);
+            target.AddComponent<BoxCollider>();
+            new GameObject("Hidden").SetActive(false);
+        });
+        Host.Step(2);
+
+        JsonElement all = JsonDocument.Parse(Ask("getAllGameObjects")).RootElement.GetProperty("GameObjects");
+        JsonElement rig = all.EnumerateArray().Single(e => e.GetProperty("name").GetString() == "HVRCamera");
+        Assert.Equal(new[] { "Center Camera", "Left Camera", "Right Camera" }, rig.GetProperty("child").EnumerateArray().Select(e => e.GetProperty("name").GetString()).Take(3));
+        Assert.False(rig.GetProperty("child")[1].TryGetProperty("child", out _));
+        Assert.Contains(all.EnumerateArray(), e => e.GetProperty("name").GetString() == "Target" && e.GetProperty("collider").GetString() == "True");
+        Assert.DoesNotContain(all.EnumerateArray(), e => e.GetProperty("name").GetString() == "Hidden");
+
+        Assert.Equal("Target", JsonDocument.Parse(Ask("getHandlerHit")).RootElement.GetProperty("name").GetString());
+        Assert.Equal("{\"error\":\"handler not found\"}", Ask("getHandlerHit Nobody"));
+        Assert.Equal("{\"error\":\"object not hit\"}", Ask("getHandlerHit LeftController"));
+    }
+
+    [Fact]
+    public void HvrApiPassesEachCallToTheDevice()
+    {
+        HelmetModel helmet = HelmetModel.HVR_HELMET_UNKNOWN;
+        HvrApi.GetHelmetHandle().GetHelmetInfo(ref helmet);
+        Assert.Equal(HelmetModel.HVR_HELMET_SECOND_GEN, helmet);
+        Assert.Equal("v3.0.0.30", HvrApi.GetHvrSdkVersion());
+        Assert.Same(HVRDevice.Left, HvrApi.GetControllerHandle().GetControllerByIndex(2));
+        Assert.NotNull(HvrApi.GetGazingHandle());
+        Assert.NotNull(HvrApi.GetRenderHandle());
+        HvrApi.JumpToAppMarketDetail("com.example", true);
+        HvrApi.EnableSvsEffect(true);
+        HvrApi.EnableHiAnalytics(false);
+        Assert.Equal(new[] { "JumpToAppMarketDetail(com.example, True)", "EnableSvsEffect(True)", "HVR_Android_EnableHiAnalytics(False)" }, HVRDevice.Calls.Select(c => c.ToString()));
+    }
+
+    [Theory]
+    [InlineData(SystemLanguage.ChineseSimplified, HVRDefCore.m_text_connectVRGlass_zh)]
+    [InlineData(SystemLanguage.ChineseTraditional, HVRDefCore.m_text_connectVRGlass_tc)]
+    [InlineData(SystemLanguage.English, HVRDefCore.m_text_connectVRGlass_en)]
+    public void GlassesOutsideVRModeAlertInTheSystemLanguageAndQuit(SystemLanguage language, string alert)
+    {
+        HVRDevice.SensorContainer = 0;
+        Host.VRMode = false;
+        Host.Language = language;
+        TestHost.BuildRig();
+        Host.Step();
+        Assert.Equal(new[] { alert }, Host.ScreenText());
+        Assert.True(Host.QuitRequested);
+    }
+
+    [Fact]
+    public void GlassesDisconnectQuits()
+    {
+        HVRDevice.SensorContainer = 0;
+        TestHost.BuildRig();
+        Host.Step();
+        Assert.False(Host.QuitRequested);
+        HVRDevice.Disconnect();
+        Assert.True(Host.QuitRequested);
+    }
+}
