@@ -227,9 +227,7 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
         bool bomb = KnowModeltype(MdelType);
         if (bomb == true)
         {
-            // The key check uses MdelRes while the lookup uses MdelOritation, so the lookup can
-            // throw when they differ.
-            if (Singleton<BGOrientationManager>.Instance.m_orientationAll.ContainsKey((OrientationType)MdelRes))
+            if (Singleton<BGOrientationManager>.Instance.m_orientationAll.ContainsKey((OrientationType)MdelOritation))
             {
                 mdTran = Singleton<BGOrientationManager>.Instance.m_orientationAll[(OrientationType)MdelOritation].transform;
             }

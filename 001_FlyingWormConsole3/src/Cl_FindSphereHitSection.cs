@@ -121,8 +121,17 @@ public class Cl_FindSphereHitSection
 
 
 
-        // Returns true for every input.
-        return true;
+        // The hit counts when it lies within half a sector of dir's direction.
+        return Mathf.Abs(angleBetwen) <= angel;
+    }
+
+    /// <summary>
+    /// The section picks the plane's axis; the allowable angle is one sector's width, so 45
+    /// degrees means 8 sectors.
+    /// </summary>
+    public static bool FindSphereHitSectionAllowableAngle(Transform sphere, Vector3 contactPoint, int dir, SectionType section, AllowableAngleType allowableAngle)
+    {
+        return FindSphereHitSectionAllowableAngle(sphere, contactPoint, dir, (int)section, 360 / (int)allowableAngle);
     }
 
 

@@ -54,7 +54,6 @@ public class CommonMeth
 
         if (_tempPrefab == null)
         {
-            // This routes through LogError, whose body is empty, so nothing is printed.
             LogError("No this gameobject." + pType + "_" + name);
         }
 
@@ -243,7 +242,7 @@ public class CommonMeth
     public static void Log(string str)
 
     {
-
+        Debug.Log(str);
     }
 
     /// <summary>
@@ -252,7 +251,7 @@ public class CommonMeth
     /// <param name="str"></param>
     public static void LogError(string str)
     {
-
+        Debug.LogError(str);
     }
 
     /// <summary>
@@ -261,7 +260,7 @@ public class CommonMeth
     /// <param name="str"></param>
     public static void LogWarning(string str)
     {
-
+        Debug.LogWarning(str);
     }
     #endregion
 }

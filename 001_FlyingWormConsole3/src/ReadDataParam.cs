@@ -11,7 +11,7 @@ public class ReadDataParam : MonoBehaviour
    /// Built when the field initialises, so it uses the filebao that was current then, not one
    /// picked later.
    /// </summary>
-   string Rendbao = "/StreamingAssets" + ParameterData.filebao;
+   string Rendbao = "/StreamingAssets/" + ParameterData.filebao;
 
     private void Awake()
     {

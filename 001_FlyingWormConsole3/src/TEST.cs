@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class TEST : MonoBehaviour
 {
     IController m_Controller;
-    public CONTROLLER_INDEX controllerIndex;
+    public ControllerIndex controllerIndex;
 
     void Awake()
     {
@@ -19,7 +19,7 @@ public class TEST : MonoBehaviour
         if (handle != null && m_Controller == null)
         {
             // LEFT_CONTROLLER maps to handle index 2. Any other value maps to index 1.
-            if (controllerIndex == CONTROLLER_INDEX.LEFT_CONTROLLER)
+            if (controllerIndex == ControllerIndex.LEFT_CONTROLLER)
             {
                 m_Controller = handle.GetControllerByIndex(2);
             }
@@ -74,7 +74,7 @@ public class TEST : MonoBehaviour
         }
 
         // The trigger quits the application.
-        if (m_Controller.IsButtonPressed(ButtonType.TRIGGER))
+        if (m_Controller.IsButtonPressed(ButtonType.ButtonTrigger))
         {
 
             Application.Quit();
