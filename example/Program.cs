@@ -1,0 +1,109 @@
+using System;
+using System.Globalization;
+using HVRCORE;
+using UnityEngine;
+
+/// <summary>
+/// The start: builds the main scene and runs the player loop on commands read from standard input,
+/// one a line (see README.md). End of input, Application.Quit or the game's own quit ends it.
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Host.Reset();
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--editor")
+            {
+                Host.Platform = RuntimePlatform.WindowsEditor;
+            }
+            else if (args[i] == "--prop" && i + 1 < args.Length)
+            {
+                string[] kv = args[++i].Split('=', 2);
+                Host.SetSystemProperty(kv[0], kv.Length > 1 ? kv[1] : "");
+            }
+        }
+        Host.BuildScene(MainScene.Build);
+        Host.Step();
+
+        string line;
+        while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string error = Run(line.Trim());
+            if (error != null)
+            {
+                Console.WriteLine(error);
+            }
+        }
+        Host.Step();
+        return 0;
+    }
+
+    static float F(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>Runs one command; gives a message when the line is not understood.</summary>
+    public static string Run(string line)
+    {
+        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0)
+        {
+            return null;
+        }
+        KeyCode key;
+        switch (w[0])
+        {
+            case "wait":
+                Host.Run(F(w[1]));
+                return null;
+            case "click":
+                string name = string.Join(" ", w, 1, w.Length - 1);
+                return Host.Click(name) ? null : "no active button named " + name;
+            case "screen":
+                foreach (string shown in Host.ScreenText())
+                {
+                    Console.WriteLine(shown);
+                }
+                Console.WriteLine("--");
+                return null;
+            case "pose":
+                Vector3 position = new Vector3(F(w[2]), F(w[3]), F(w[4]));
+                Quaternion rotation = w.Length > 7 ? Quaternion.Euler(F(w[5]), F(w[6]), F(w[7])) : Quaternion.identity;
+                if (w[1] == "head")
+                {
+                    HVRDevice.HelmetPosition = position;
+                    HVRDevice.HelmetRotation = rotation;
+                }
+                else
+                {
+                    DeviceController hand = w[1] == "left" ? HVRDevice.Left : HVRDevice.Right;
+                    hand.Position = position;
+                    hand.Rotation = rotation;
+                }
+                Host.Step();
+                return null;
+            case "button":
+                DeviceController c = w[1] == "left" ? HVRDevice.Left : HVRDevice.Right;
+                ButtonType button = (ButtonType)Enum.Parse(typeof(ButtonType), w[2]);
+                if (w[3] == "down" || w[3] == "up")
+                {
+                    c.SetPressed(button, w[3] == "down");
+                }
+                else
+                {
+                    c.SetTouching(button, w[3] == "touch");
+                }
+                Host.Step();
+                return null;
+        }
+        if (Enum.TryParse(w[0], out key))
+        {
+            Host.Press(key);
+            return null;
+        }
+        return "unknown command: " + line;
+    }
+}
