@@ -60,8 +60,10 @@ public static class Program
                 Host.Run(F(w[1]));
                 return null;
             case "click":
-                string name = string.Join(" ", w, 1, w.Length - 1);
-                return Host.Click(name) ? null : "no active button named " + name;
+                int n = 1;
+                bool counted = w.Length > 2 && int.TryParse(w[w.Length - 1], out n);
+                string name = string.Join(" ", w, 1, w.Length - (counted ? 2 : 1));
+                return Host.Click(name, counted ? n : 1) ? null : "no active button named " + name;
             case "screen":
                 foreach (string shown in Host.ScreenText())
                 {

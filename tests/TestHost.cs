@@ -10,6 +10,10 @@ using UnityEngine;
 /// </summary>
 static class TestHost
 {
+    /// <summary>ParameterData as the process starts, taken before any test changes it.</summary>
+    static readonly FieldInfo[] s_ParameterFields = typeof(ParameterData).GetFields(BindingFlags.Static | BindingFlags.Public);
+    static readonly object[] s_ParameterValues = Array.ConvertAll(s_ParameterFields, f => f.GetValue(null));
+
     public static void Reset()
     {
         Host.Reset();
@@ -29,6 +33,19 @@ static class TestHost
         SetStatic(typeof(HVRRenderMgrCore), "mIsTipShow", false);
         SetStatic(typeof(HVRRenderMgrCore), "mIsShowPerformance", true);
         HVRCamCore.UseSkyBox(false);
+    }
+
+    /// <summary>A fresh start of the game: the main scene built by the example's own scene code.</summary>
+    public static void StartGame()
+    {
+        Reset();
+        PlayerPrefs.DeleteAll();
+        for (int i = 0; i < s_ParameterFields.Length; i++)
+        {
+            s_ParameterFields[i].SetValue(null, s_ParameterValues[i]);
+        }
+        Host.BuildScene(MainScene.Build);
+        Host.Step();
     }
 
     public static void Set(object target, string field, object value)

@@ -126,12 +126,14 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Clicks the active UI Button on the object of that name: the scene's EventSystem takes
-        /// the click in the next frame. Gives whether a button was clicked.
+        /// Clicks the active UI Button on the object of that name (the n-th such button, when
+        /// several objects share it): the scene's EventSystem takes the click in the next frame.
+        /// Gives whether a button was clicked.
         /// </summary>
-        public static bool Click(string objectName)
+        public static bool Click(string objectName, int n = 1)
         {
             EventSystem.s_PendingClick = objectName;
+            EventSystem.s_PendingIndex = n;
             EventSystem.s_ClickHandled = false;
             Step();
             EventSystem.s_PendingClick = null;

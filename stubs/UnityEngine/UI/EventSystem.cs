@@ -12,6 +12,7 @@ namespace UnityEngine.EventSystems
         // Host.Click: the name of the object whose Button the user clicks in the next frame, and
         // whether a Button took it.
         internal static string s_PendingClick;
+        internal static int s_PendingIndex = 1;
         internal static bool s_ClickHandled;
 
         public static EventSystem current
@@ -42,8 +43,8 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>
-        /// The click the host made reaches the first enabled, interactable Button on an active
-        /// object of that name.
+        /// The click the host made reaches the n-th (1 the first) enabled, interactable Button on
+        /// an active object of that name.
         /// </summary>
         protected virtual void Update()
         {
@@ -53,9 +54,10 @@ namespace UnityEngine.EventSystems
             }
             string name = s_PendingClick;
             s_PendingClick = null;
+            int n = s_PendingIndex;
             foreach (Button button in new List<Button>(Engine.Live<Button>()))
             {
-                if (button.gameObject.name == name && button.IsClickable())
+                if (button.gameObject.name == name && button.IsClickable() && --n == 0)
                 {
                     s_ClickHandled = true;
                     button.Press();

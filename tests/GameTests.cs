@@ -1,0 +1,277 @@
+using System.Linq;
+using HVRCORE;
+using UnityEngine;
+using UnityEngine.Playables;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The game's jobs in the main scene (G1 to G11, G16), built by the example's scene code and driven as a user would.</summary>
+public class GameTests
+{
+    public GameTests()
+    {
+        TestHost.StartGame();
+    }
+
+    static string[] Shown()
+    {
+        return Host.ScreenText().Where(s => !s.EndsWith(" fps")).ToArray();
+    }
+
+    static AudioSource Music()
+    {
+        return Singleton<BGSoundManager>.Instance.GetComponent<AudioSource>();
+    }
+
+    /// <summary>Whether one of the 25 effect sources is playing that sound.</summary>
+    static bool Playing(SoundType sound)
+    {
+        Transform pool = Singleton<BGSoundManager>.Instance.transform;
+        return Enumerable.Range(0, pool.childCount).Select(i => pool.GetChild(i).GetComponent<AudioSource>()).Any(s => s.isPlaying && s.clip.name == sound.ToString());
+    }
+
+    /// <summary>Song list, the n-th song, the sword panel, then J: a round.</summary>
+    static void StartRound(int song = 1)
+    {
+        Host.Press(KeyCode.C);
+        Host.Press(KeyCode.N);
+        Host.Step();
+        Host.Click("Item(Clone)", song);
+        Host.Press(KeyCode.M);
+        Host.Press(KeyCode.J);
+    }
+
+    [Fact]
+    public void StartLoadsTheDataAndOpensTheHomePanel()
+    {
+        Assert.Equal(new[] { "Notice 1/3: play standing in a clear space.", "Previous", "Next", "I know" }, Shown());
+        Assert.Equal(new[] { 9, 2, 3 }, new[] { ParameterData.modules.Count, ParameterData.musicDatas.Count, ParameterData.gamescores.Count });
+        Assert.Equal(new Color(1, 64 / 255f, 64 / 255f), BgPainting_ColorControl.GetBGColor(0));
+        Assert.Equal(9, Singleton<BGOrientationManager>.Instance.m_orientationAll.Count);
+        Assert.NotNull(GameObject.Find("Scene001(Clone)"));
+        Assert.NotNull(UnityEngine.EventSystems.EventSystem.current);
+    }
+
+    [Fact]
+    public void HomeMenuShowsTheNoticeUntilIKnowThenTheWarning()
+    {
+        Host.Press(KeyCode.O);
+        Assert.Equal("Notice 2/3: keep the controller straps on.", Shown()[0]);
+        Host.Click("Previous");
+        Assert.Equal("Notice 1/3: play standing in a clear space.", Shown()[0]);
+        Host.Click("IKnow");
+        Assert.Equal(1, PlayerPrefs.GetInt("IsFirst"));
+        Assert.Equal("Warning: mind the space around you.", Shown()[0]);
+        Host.Press(KeyCode.B);
+        Assert.Equal("How to play: cut each note from the side its arrow shows.", Shown()[0]);
+        Host.Press(KeyCode.V);
+        Assert.Equal("Warning: mind the space around you.", Shown()[0]);
+
+        TestHost.Reset();
+        Host.BuildScene(MainScene.Build);
+        Host.Step();
+        Assert.Equal("Warning: mind the space around you.", Shown()[0]);
+    }
+
+    [Fact]
+    public void SongListShowsEverySongAndChoosingOneSetsItsParameters()
+    {
+        Host.Press(KeyCode.C);
+        Host.Press(KeyCode.N);
+        Host.Step();
+        Assert.Equal(new[] { "Dip", "Dip", "Flying Worm", "Spark", "Paper Moth" }, Shown().Take(5));
+        Host.Click("Item(Clone)", 2);
+        Assert.Equal("Spark", Shown()[0]);
+        Assert.Equal(new object[] { 0.375f, 20f, 0.5f, 2f, "Spark", "100101_Spark", "Spark", 1 },
+            new object[] { ParameterData.timeCreat, ParameterData.BgMlongTime, ParameterData.DelayTime, ParameterData.MoveTime, ParameterData.songName, ParameterData.filebao, ParameterData.songNameJson, ParameterData.chooseID });
+    }
+
+    [Fact]
+    public void DifficultyPicksTheBeatmapAndMovesTheHighlight()
+    {
+        Host.Press(KeyCode.N);
+        RectTransform highlight = (RectTransform)GameObject.Find("Highlight").transform;
+        Host.Click("HERD");
+        Assert.Equal("2.json", ParameterData.difficaut);
+        Assert.Equal(150f, highlight.anchoredPosition3D.x);
+        Host.Click("EASY");
+        Assert.Equal("1.json", ParameterData.difficaut);
+        Assert.Equal(-150f, highlight.anchoredPosition3D.x);
+        Host.Click("NORMAL");
+        Assert.Equal(".json", ParameterData.difficaut);
+        Host.Press(KeyCode.M);
+        Assert.Equal(80, ParameterData.rhythms.Count);
+    }
+
+    [Fact]
+    public void TheChosenSwordIsOnEachHandTheLeftOneTurned()
+    {
+        Host.Press(KeyCode.M);
+        Assert.Equal(80, ParameterData.rhythms.Count);
+        Assert.Equal("DIP", Music().GetComponent<BGSoundManager>() != null ? ParameterData.songName : null);
+        Host.Click("Bang");
+        Assert.Equal(SwordType.SwordBang, ParameterData.swordType);
+        Assert.False(GameObject.Find("Panel_GameHome(Clone)").transform.Find("ChooseSword/PaiT").gameObject.activeSelf);
+        Host.Press(KeyCode.J);
+        GameObject left = BGSwordManager.Instance.LNowHandesword, right = BGSwordManager.Instance.RNowHandesword;
+        Assert.Equal(new[] { "SwordBang(Clone)", "SwordBang(Clone)" }, new[] { left.name, right.name });
+        Assert.Equal("LHandePos", left.transform.parent.name);
+        Assert.Equal("RHandePos", right.transform.parent.name);
+        Assert.Equal(180f, Quaternion.Angle(left.transform.rotation, right.transform.rotation), 2);
+        Assert.Equal(1f, left.transform.lossyScale.x, 3);
+    }
+
+    [Fact]
+    public void ARoundPlaysTheSongAndSpawnsEachRowOnItsBeat()
+    {
+        StartRound(2);
+        Assert.True(Music().isPlaying);
+        Assert.Equal("Spark", Music().clip.name);
+        Assert.Empty(Object.FindObjectsOfType<FoucesSpeed>());
+        Host.Run(0.5f);
+        FoucesSpeed first = Assert.Single(Object.FindObjectsOfType<FoucesSpeed>());
+        Assert.Equal(new Vector3(0.75f, 0.6f, 30), first.transform.position);
+        Assert.Equal(3, first.OrientationID);
+        Host.Run(2f);
+        Assert.True(Vector3.Distance(new Vector3(0.75f, 0.6f, -0.3f), first.transform.position) < 1e-3f);
+        Host.Run(5f);
+        float rows = (Music().time - ParameterData.DelayTime) / ParameterData.timeCreat;
+        Assert.InRange(Singleton<BGDataReadManager>.Instance.StartId, rows - 1, rows + 1);
+        Assert.False(ParameterData.Gameover);
+        Host.Run(10f);
+        Assert.True(ParameterData.Gameover);
+        Assert.Equal(GamePanState.Playing, GameMusicWork.Instance.gState);
+    }
+
+    [Fact]
+    public void ASwordHitScoresFliesTheNoteToItsLaneAndLeavesGraffiti()
+    {
+        StartRound(2);
+        HVRDevice.Right.Position = new Vector3(0.75f, 0.2f, 0.5f);
+        Host.Run(2.5f);
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { ParameterData.curScore, ParameterData.curBeilv, ParameterData.combo });
+        FoucesSpeed note = Object.FindObjectsOfType<TrailItem>().Single().GetComponent<FoucesSpeed>();
+        Assert.False(note.enabled);
+        Assert.NotNull(GameObject.Find("EffectLibrary1(Clone)") ?? GameObject.Find("EffectLibrary2(Clone)"));
+        Assert.Equal(0.5f, HVRDevice.Right.Vibrations.Single().Amplitude);
+        Assert.True(Playing(SoundType.AudioAddScore));
+        Host.Run(0.6f);
+        Assert.True(note == null);
+        GameObject graffiti = GameObject.Find("0");
+        Assert.Equal(GameObject.Find("GraffitiPoint3").transform.position.x - 0.64f, graffiti.transform.position.x, 3);
+        Assert.Equal(1000f, graffiti.transform.position.z);
+        Assert.Equal(BgPainting_ColorControl.GetBGColor(0), graffiti.GetComponent<Renderer>().material.GetColor("_Color"));
+        Assert.NotNull(GameObject.Find("ARMsputter(Clone)"));
+    }
+
+    [Fact]
+    public void AMissedNoteStopsThenGoesWithTheMissSoundAndThePenalty()
+    {
+        StartRound(2);
+        Host.Run(2.45f);
+        ParameterData.combo = 6;
+        ParameterData.combofied = 3;
+        FoucesSpeed first = Object.FindObjectsOfType<FoucesSpeed>().First();
+        Host.Run(0.2f);
+        Assert.True(first == null);
+        Assert.Equal(new[] { 0, 2, 2 }, new[] { ParameterData.combo, ParameterData.combofied, ParameterData.comboParamater });
+        Assert.True(Playing(SoundType.AudioHitMiss));
+    }
+
+    [Fact]
+    public void HudShowsScoreComboMultiplierAndProgress()
+    {
+        StartRound(2);
+        ParameterData.curScore = 12;
+        ParameterData.comboParamater = 2;
+        Host.Run(5f);
+        Assert.Equal(new[] { "12 PTS", "0", "2" }, Shown());
+        GameMainControl hud = Object.FindObjectOfType<GameMainControl>();
+        Assert.Equal(0.25f, hud.slider.value, 2);
+        Assert.Equal(0.25f, hud.m_progree.material.GetFloat("_Fill"), 2);
+    }
+
+    [Fact]
+    public void PauseFreezesTheRoundContinueResumesHomeEndsIt()
+    {
+        StartRound(1);
+        Host.Run(3f);
+        Host.Press(KeyCode.T);
+        Host.Step();
+        Assert.Equal(new[] { "Dip -50% COMPLETE", "0FTS", "Continue", "Home", "Quit" }, Shown());
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(Music().isPlaying);
+        float at = Music().time;
+        Host.Click("Continue");
+        Assert.Equal(1f, Time.timeScale);
+        Host.Run(1f);
+        Assert.True(Music().time > at + 0.9f);
+        Host.Press(KeyCode.T);
+        Host.Click("Home");
+        Host.Step(2);
+        Assert.Null(Music().clip);
+        Assert.Empty(Object.FindObjectsOfType<FoucesSpeed>());
+        Assert.Equal("Warning: mind the space around you.", Shown()[0]);
+        Host.Press(KeyCode.Y);
+        Host.Step();
+        Assert.Equal(new[] { "0 PTS", "0", "1" }, Shown());
+    }
+
+    [Fact]
+    public void ControllerBottomButtonPausesUStartsAnewAndTheTriggerQuits()
+    {
+        StartRound(1);
+        HVRDevice.Right.SetPressed(ButtonType.BOTTOMBTN, true);
+        Host.Step(2);
+        HVRDevice.Right.SetPressed(ButtonType.BOTTOMBTN, false);
+        Host.Step();
+        Assert.Contains(" -50% COMPLETE", string.Join("|", Shown()));
+        Host.Press(KeyCode.U);
+        Host.Step();
+        Assert.Equal(GamePanState.Playing, GameMusicWork.Instance.gState);
+        Assert.NotNull(Object.FindObjectOfType<GameMainControl>());
+        HVRDevice.Right.SetPressed(ButtonType.ButtonTrigger, true);
+        Host.Step();
+        Assert.True(Host.QuitRequested);
+    }
+
+    [Fact]
+    public void RoundEndsWithResultMusicTheFlyOutAndTheResultPanel()
+    {
+        StartRound(2);
+        Host.Run(20.05f);
+        Assert.Equal("BGMResult", Music().clip.name);
+        Assert.True(GameObject.Find("PlaneAni").GetComponent<PlayableDirector>().enabled);
+        Assert.False(GameObject.Find("PlanePart0").GetComponent<PingPongMove>().enabled);
+        Assert.Null(Object.FindObjectOfType<ScroeRaningControl>());
+        Host.Run(0.25f);
+        Assert.Equal(new[] { "Spark -100% COMPLETE", "0", "Again", "Home", "Quit" }, Shown());
+        Assert.Equal(1, Object.FindObjectOfType<ScroeRaningControl>().listxing.Count(s => s.activeSelf));
+        Host.Press(KeyCode.K);
+        Assert.Equal(GamePanState.Playing, GameMusicWork.Instance.gState);
+        Assert.Equal("Spark", Music().clip.name);
+        Host.Run(20.3f);
+        Host.Press(KeyCode.L);
+        Host.Step();
+        Assert.Equal("Warning: mind the space around you.", Shown()[0]);
+    }
+
+    [Fact]
+    public void RaysShowAndSwordsHideOutsidePlayAndPanelsClearThePointerFlags()
+    {
+        GameObject rightRay = GameObject.Find("HVRRightController").transform.Find("RayLine").gameObject;
+        Assert.True(rightRay.activeSelf);
+        HVRDevice.Right.Rotation = Quaternion.Euler(0, 180, 0);
+        Host.Step(2);
+        HVRLinePointer pointer = GameMusicWork.Instance.R_VRLinePointer;
+        Assert.True(pointer.m_IsPointerIntersecting);
+        StartRound(1);
+        Assert.False(rightRay.activeSelf);
+        Assert.True(BGSwordManager.Instance.RNowHandesword.activeSelf);
+        Host.Press(KeyCode.T);
+        Assert.False(pointer.m_IsPointerIntersecting);
+        Host.Step();
+        Assert.True(rightRay.activeSelf);
+        Assert.False(BGSwordManager.Instance.LNowHandesword.activeSelf);
+    }
+}
