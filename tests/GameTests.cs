@@ -165,6 +165,27 @@ public class GameTests
     }
 
     [Fact]
+    public void BeyondAHundredGraffitiTheOldestGoes()
+    {
+        System.Reflection.MethodInfo paint = typeof(DynamicModule).GetMethod("HandleModuleGraffiti", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        for (int i = 0; i < 101; i++)
+        {
+            paint.Invoke(Singleton<DynamicModule>.Instance, new object[] { i % 12, i % 9, Color.white, i % 3 });
+        }
+        Host.Step();
+        Transform wall = GameObject.Find("0") == null ? GameObject.Find("1").transform.parent : null;
+        Assert.Equal(100, wall.childCount);
+        Assert.Equal(1000.01f, wall.GetChild(0).position.z, 3);
+    }
+
+    [Fact]
+    public void EscapeQuits()
+    {
+        Host.Press(KeyCode.Escape);
+        Assert.True(Host.QuitRequested);
+    }
+
+    [Fact]
     public void AMissedNoteStopsThenGoesWithTheMissSoundAndThePenalty()
     {
         StartRound(2);
