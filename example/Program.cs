@@ -30,7 +30,15 @@ public static class Program
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
-            string error = Run(line.Trim());
+            string error;
+            try
+            {
+                error = Run(line.Trim());
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+            {
+                error = "cannot read the command: " + line;
+            }
             if (error != null)
             {
                 Console.WriteLine(error);

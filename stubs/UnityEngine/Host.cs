@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const int FramesPerSecond = 30;
+        const int FramesPerSecond = 30;
 
         /// <summary>Drops the scene and every engine state: time, input, platform, caches, log.</summary>
         public static void Reset()
@@ -150,12 +150,6 @@ namespace UnityEngine
         {
             get { return Application.s_Language; }
             set { Application.s_Language = value; }
-        }
-
-        public static void SetScreenSize(int width, int height)
-        {
-            Screen.s_Width = width;
-            Screen.s_Height = height;
         }
 
         /// <summary>An Android system property, as android.os.SystemProperties.get reads it.</summary>

@@ -9,16 +9,8 @@ namespace UnityEngine
     /// <summary>A Java exception reaching C#, as Unity raises it (here: a class or method the emulation lacks).</summary>
     public sealed class AndroidJavaException : Exception
     {
-        readonly string m_JavaStackTrace;
-
         internal AndroidJavaException(string message) : base(message)
         {
-            m_JavaStackTrace = message + "\n\tat (emulated Java class)";
-        }
-
-        public string javaStackTrace
-        {
-            get { return m_JavaStackTrace; }
         }
     }
 
@@ -26,7 +18,7 @@ namespace UnityEngine
     /// A Java object. Only the classes that AndroidSystem emulates exist; any other class,
     /// method or field throws AndroidJavaException, so a missing emulation shows.
     /// </summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         static long s_NextHandle = 0x1000;
 
@@ -88,10 +80,6 @@ namespace UnityEngine
             return m_Handle;
         }
 
-        public void Dispose()
-        {
-        }
-
         static T Convert<T>(object result)
         {
             if (result == null)
@@ -141,15 +129,10 @@ namespace UnityEngine
     /// </summary>
     public class AndroidJavaProxy
     {
-        public readonly AndroidJavaClass javaInterface;
-
-        public AndroidJavaProxy(string javaInterface) : this(new AndroidJavaClass(javaInterface))
+        /// <summary>The interface is looked up as a Java class: one the emulation lacks throws AndroidJavaException.</summary>
+        public AndroidJavaProxy(string javaInterface)
         {
-        }
-
-        public AndroidJavaProxy(AndroidJavaClass javaInterface)
-        {
-            this.javaInterface = javaInterface;
+            new AndroidJavaClass(javaInterface);
         }
 
         public virtual AndroidJavaObject Invoke(string methodName, object[] args)

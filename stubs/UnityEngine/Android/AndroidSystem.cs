@@ -34,7 +34,6 @@ namespace UnityEngine
         internal static List<string> s_Alerts = new List<string>();
         /// <summary>What AidlClient.registerJsonCallback was last given (null: none).</summary>
         internal static AndroidJavaProxy s_DfxCallback;
-        internal static bool s_DfxConnected;
 
         /// <summary>Java class names with dots: "android/os/SystemProperties" is "android.os.SystemProperties".</summary>
         internal static string ClassName(string className)
@@ -139,7 +138,6 @@ namespace UnityEngine
             {
                 if ((method == "initConnection" || method == "unInit") && args.Length == 1)
                 {
-                    s_DfxConnected = method == "initConnection";
                     return null;
                 }
                 if (method == "registerJsonCallback" && args.Length == 1 && (args[0] == null || args[0] is AndroidJavaProxy))
@@ -186,7 +184,6 @@ namespace UnityEngine
                 s_VRMode = true;
                 s_Alerts.Clear();
                 s_DfxCallback = null;
-                s_DfxConnected = false;
             }
         }
     }

@@ -59,24 +59,6 @@ namespace UnityEngine
             return new AudioClip(name, lengthSamples, channels, frequency);
         }
 
-        /// <summary>
-        /// Fills data with interleaved samples from the frame offsetSamples on; a read past the
-        /// end wraps around to the start, as Unity does.
-        /// </summary>
-        public bool GetData(float[] data, int offsetSamples)
-        {
-            if (data == null || m_Data.Length == 0 || offsetSamples < 0)
-            {
-                return false;
-            }
-            long start = (long)(offsetSamples % m_Samples) * m_Channels;
-            for (int i = 0; i < data.Length; i++)
-            {
-                data[i] = m_Data[(start + i) % m_Data.Length];
-            }
-            return true;
-        }
-
         /// <summary>Writes interleaved samples from the frame offsetSamples on, wrapping around.</summary>
         public bool SetData(float[] data, int offsetSamples)
         {

@@ -5,12 +5,7 @@ namespace UnityEngine
 {
     public enum FFTWindow
     {
-        Rectangular = 0,
-        Triangle = 1,
-        Hamming = 2,
-        Hanning = 3,
-        Blackman = 4,
-        BlackmanHarris = 5
+        Blackman = 4
     }
 
     public class AudioSource : Behaviour
@@ -52,14 +47,6 @@ namespace UnityEngine
         public float time
         {
             get { return (float)m_Time; }
-            set
-            {
-                if (IsNull(m_Clip))
-                {
-                    return;
-                }
-                m_Time = Math.Clamp((double)value, 0.0, m_Clip.length);
-            }
         }
 
         public float volume
@@ -127,15 +114,6 @@ namespace UnityEngine
             }
         }
 
-        public void UnPause()
-        {
-            if (m_Paused)
-            {
-                m_Paused = false;
-                m_Playing = true;
-            }
-        }
-
         public void Stop()
         {
             m_Playing = false;
@@ -197,7 +175,7 @@ namespace UnityEngine
         /// <summary>
         /// The magnitude spectrum of the clip's samples of that channel just before the
         /// playhead: 2 x samples.Length of them, windowed, through an FFT; each of the first
-        /// samples.Length bins is |X| x 2 / N, so a full-scale sine peaks near 1 (Rectangular).
+        /// samples.Length bins is |X| x 2 / N, so a full-scale sine peaks near 1 (unwindowed).
         /// Zeros when nothing plays.
         /// </summary>
         public void GetSpectrumData(float[] samples, int channel, FFTWindow window)
@@ -247,16 +225,8 @@ namespace UnityEngine
             double x = 2.0 * Math.PI * i / (n - 1);
             switch (window)
             {
-                case FFTWindow.Triangle:
-                    return 1.0 - Math.Abs(2.0 * i / (n - 1) - 1.0);
-                case FFTWindow.Hamming:
-                    return 0.54 - 0.46 * Math.Cos(x);
-                case FFTWindow.Hanning:
-                    return 0.5 * (1.0 - Math.Cos(x));
                 case FFTWindow.Blackman:
                     return 0.42 - 0.5 * Math.Cos(x) + 0.08 * Math.Cos(2 * x);
-                case FFTWindow.BlackmanHarris:
-                    return 0.35875 - 0.48829 * Math.Cos(x) + 0.14128 * Math.Cos(2 * x) - 0.01168 * Math.Cos(3 * x);
                 default:
                     return 1.0;
             }

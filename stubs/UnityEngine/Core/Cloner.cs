@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (Object.IsNull(original))
             {
@@ -40,16 +40,6 @@ namespace UnityEngine
             {
                 t.m_Parent = parent;
                 parent.m_Children.Add(t);
-                if (position.HasValue)
-                {
-                    t.position = position.Value;
-                    t.rotation = rotation.Value;
-                }
-                else if (worldPositionStays)
-                {
-                    t.position = worldPos;
-                    t.rotation = worldRot;
-                }
             }
             else
             {
@@ -83,7 +73,6 @@ namespace UnityEngine
             dst.m_IsAsset = false;
             dst.m_Suspended = true;
             dst.layer = src.layer;
-            dst.tag = src.tag;
             dst.m_ActiveSelf = src.m_ActiveSelf;
             map[src] = dst;
             map[src.m_Transform] = dst.m_Transform;
@@ -135,7 +124,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    f.SetValue(dst, Map(f.GetValue(src), f.FieldType, map, script));
+                    f.SetValue(dst, Map(f.GetValue(src), map, script));
                 }
             }
         }
@@ -176,7 +165,7 @@ namespace UnityEngine
                 && (type.Namespace == null || !type.Namespace.StartsWith("System"));
         }
 
-        static object Map(object value, Type declared, Dictionary<object, object> map, bool script)
+        static object Map(object value, Dictionary<object, object> map, bool script)
         {
             if (value == null)
             {
@@ -202,7 +191,7 @@ namespace UnityEngine
                 Array dst = Array.CreateInstance(type.GetElementType(), src.Length);
                 for (int i = 0; i < src.Length; i++)
                 {
-                    dst.SetValue(Map(src.GetValue(i), type.GetElementType(), map, script), i);
+                    dst.SetValue(Map(src.GetValue(i), map, script), i);
                 }
                 return dst;
             }
@@ -211,7 +200,7 @@ namespace UnityEngine
                 IList dst = (IList)Activator.CreateInstance(type);
                 foreach (object o in (IList)value)
                 {
-                    dst.Add(Map(o, type.GetGenericArguments()[0], map, script));
+                    dst.Add(Map(o, map, script));
                 }
                 return dst;
             }
@@ -220,7 +209,7 @@ namespace UnityEngine
                 IDictionary dst = (IDictionary)Activator.CreateInstance(type);
                 foreach (DictionaryEntry e in (IDictionary)value)
                 {
-                    dst[e.Key] = Map(e.Value, typeof(object), map, script);
+                    dst[e.Key] = Map(e.Value, map, script);
                 }
                 return dst;
             }
@@ -233,7 +222,7 @@ namespace UnityEngine
                     {
                         if (!f.IsNotSerialized && (!script || IsSerialized(f)))
                         {
-                            f.SetValue(dst, Map(f.GetValue(value), f.FieldType, map, script));
+                            f.SetValue(dst, Map(f.GetValue(value), map, script));
                         }
                     }
                 }

@@ -142,7 +142,7 @@ namespace UnityEngine
                     s_Invokes.Remove(inv);
                     if (!inv.m_Owner.m_Destroyed)
                     {
-                        Messages.Send(inv.m_Owner, inv.m_Method, null, true);
+                        Messages.Send(inv.m_Owner, inv.m_Method, null);
                     }
                 }
             }
@@ -175,14 +175,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Stop(Coroutine c)
-        {
-            if (c != null)
-            {
-                c.m_Done = true;
-            }
-        }
-
         internal static void Invoke(MonoBehaviour owner, string method, float time)
         {
             Invocation inv = new Invocation();
@@ -190,16 +182,6 @@ namespace UnityEngine
             inv.m_Method = method;
             inv.m_Time = Time.s_Time + time;
             s_Invokes.Add(inv);
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Invokes.Exists(i => i.m_Owner == (object)owner && i.m_Method == method);
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner)
-        {
-            s_Invokes.RemoveAll(i => i.m_Owner == (object)owner);
         }
 
         internal static void Reset()

@@ -7,18 +7,12 @@ namespace UnityEngine
     internal static class Engine
     {
         internal static bool s_Loading;
-        static int s_Order;
         static readonly List<GameObject> s_Roots = new List<GameObject>();
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> s_StartPending = new List<MonoBehaviour>();
         static readonly List<KeyValuePair<Object, double>> s_PendingDestroy = new List<KeyValuePair<Object, double>>();
         internal static bool s_QuitRequested;
         static bool s_QuitSent;
-
-        internal static int NextOrder()
-        {
-            return ++s_Order;
-        }
 
         internal static void AddRoot(GameObject go)
         {
@@ -119,7 +113,7 @@ namespace UnityEngine
             {
                 mb.m_Awoken = true;
                 s_Behaviours.Add(mb);
-                Messages.Send(mb, "Awake", null, false);
+                Messages.Send(mb, "Awake", null);
             }
             if (mb.enabled && !mb.m_OnEnableCalled && !mb.m_Destroyed && mb.m_GameObject.IsLive)
             {
@@ -128,7 +122,7 @@ namespace UnityEngine
                 {
                     s_StartPending.Add(mb);
                 }
-                Messages.Send(mb, "OnEnable", null, false);
+                Messages.Send(mb, "OnEnable", null);
             }
         }
 
@@ -137,7 +131,7 @@ namespace UnityEngine
             if (mb.m_OnEnableCalled)
             {
                 mb.m_OnEnableCalled = false;
-                Messages.Send(mb, "OnDisable", null, false);
+                Messages.Send(mb, "OnDisable", null);
             }
         }
 
@@ -306,7 +300,7 @@ namespace UnityEngine
                     Coroutines.StopAll(mb);
                     if (mb.m_Awoken)
                     {
-                        Messages.Send(mb, "OnDestroy", null, false);
+                        Messages.Send(mb, "OnDestroy", null);
                     }
                 }
                 else if (c.m_GameObject.IsLive)
@@ -334,7 +328,7 @@ namespace UnityEngine
                     Coroutines.StopAll(mb);
                     if (mb.m_Awoken && !mb.m_Destroyed)
                     {
-                        Messages.Send(mb, "OnDestroy", null, false);
+                        Messages.Send(mb, "OnDestroy", null);
                     }
                 }
             }
@@ -378,19 +372,19 @@ namespace UnityEngine
                 if (!mb.m_Started && !mb.m_Destroyed && mb.enabled && mb.m_GameObject.IsLive)
                 {
                     mb.m_Started = true;
-                    Messages.Send(mb, "Start", null, false);
+                    Messages.Send(mb, "Start", null);
                 }
             }
         }
 
-        internal static void Broadcast(string message, object arg)
+        internal static void Broadcast(string message)
         {
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
             {
                 if (!mb.m_Destroyed && mb.m_Started && mb.enabled && mb.m_GameObject.IsLive)
                 {
-                    Messages.Send(mb, message, arg, false);
+                    Messages.Send(mb, message, null);
                 }
             }
         }
@@ -402,7 +396,7 @@ namespace UnityEngine
             {
                 if (!mb.m_Destroyed && mb.m_Awoken)
                 {
-                    Messages.Send(mb, message, arg, false);
+                    Messages.Send(mb, message, arg);
                 }
             }
         }
@@ -413,17 +407,16 @@ namespace UnityEngine
             Input.BeginFrame();
             AudioSource.AdvanceAll(Time.unscaledDeltaTime);
             RunStarts();
-            Broadcast("Update", null);
+            Broadcast("Update");
             Coroutines.RunFrame();
-            Broadcast("LateUpdate", null);
+            Broadcast("LateUpdate");
             Physics.Simulate();
             Camera.RenderAll();
             GUI.BeginFrame();
-            Broadcast("OnGUI", null);
+            Broadcast("OnGUI");
             Coroutines.RunEndOfFrame();
             ProcessDestroys();
             SendQuit();
-            Input.EndFrame();
         }
 
         /// <summary>After Application.Quit, every script gets OnApplicationQuit once.</summary>

@@ -1,11 +1,9 @@
-// Stand-in for the Unity engine: UnityEvent, with persistent listeners (from a prefab) and runtime ones.
+// Stand-in for the Unity engine: UnityEvent, with persistent listeners (from a prefab), remapped by Instantiate.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     /// <summary>A listener saved with the object: a target and a method name, remapped by Instantiate.</summary>
     [Serializable]
     public class PersistentCall
@@ -26,11 +24,6 @@ namespace UnityEngine.Events
             call.target = target;
             call.methodName = methodName;
             m_PersistentCalls.Add(call);
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return m_PersistentCalls.Count;
         }
 
         /// <summary>Calls each persistent listener's public method on its target, by name.</summary>
@@ -63,38 +56,9 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        [NonSerialized]
-        List<UnityAction> m_Listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call)
-        {
-            m_Listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            m_Listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Listeners.Clear();
-        }
-
         public void Invoke()
         {
             InvokePersistent();
-            foreach (UnityAction a in m_Listeners.ToArray())
-            {
-                try
-                {
-                    a();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
         }
     }
 }

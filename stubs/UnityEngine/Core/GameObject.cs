@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public enum SendMessageOptions
     {
-        RequireReceiver = 0,
         DontRequireReceiver = 1
     }
 
@@ -19,10 +18,8 @@ namespace UnityEngine
         internal bool m_IsAsset;
         /// <summary>Built by the host's scene loader and not yet activated.</summary>
         internal bool m_Suspended;
-        internal readonly int m_Order = Engine.NextOrder();
 
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object")
         {
@@ -30,14 +27,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, false)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         internal GameObject(string name, bool asset, bool rect = false)
@@ -57,11 +46,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return m_Transform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -97,11 +81,6 @@ namespace UnityEngine
             bool was = IsLive;
             m_ActiveSelf = value;
             Engine.ActiveChanged(this, was);
-        }
-
-        public bool CompareTag(string t)
-        {
-            return tag == t;
         }
 
         public T AddComponent<T>() where T : Component
@@ -202,27 +181,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            Component c = GetComponent(typeof(T));
-            if (c != null)
-            {
-                return (T)(object)c;
-            }
-            foreach (Transform child in m_Transform.m_Children)
-            {
-                if (child.m_GameObject.activeInHierarchy)
-                {
-                    T found = child.m_GameObject.GetComponentInChildren<T>();
-                    if (found != null)
-                    {
-                        return found;
-                    }
-                }
-            }
-            return default(T);
-        }
-
         /// <summary>An active scene object by name, or by a path "A/B" from a root.</summary>
         public static GameObject Find(string name)
         {
@@ -257,36 +215,16 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
+        /// <summary>Calls the method on every script of this object, as Unity does.</summary>
         public void SendMessage(string methodName, SendMessageOptions options)
         {
-            SendMessage(methodName, null, options);
-        }
-
-        /// <summary>Calls the method on every script of this object, as Unity does.</summary>
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
             foreach (Component c in m_Components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
-                if (!IsNull(mb) && Messages.Send(mb, methodName, value, true))
+                if (!IsNull(mb))
                 {
-                    received = true;
+                    Messages.Send(mb, methodName, null);
                 }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
     }

@@ -53,17 +53,14 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>
-        /// Calls the message if the script has it; an exception is logged and the loop goes on.
-        /// Returns whether the script has the method.
-        /// </summary>
-        internal static bool Send(MonoBehaviour mb, string name, object arg, bool sendMessage)
+        /// <summary>Calls the message if the script has it; an exception is logged and the loop goes on.</summary>
+        internal static void Send(MonoBehaviour mb, string name, object arg)
         {
             object[] args;
             MethodInfo mi = Pick(mb, name, arg, out args);
             if (mi == null)
             {
-                return false;
+                return;
             }
             try
             {
@@ -73,14 +70,13 @@ namespace UnityEngine
             {
                 Debug.LogException(e.InnerException ?? e);
             }
-            return true;
         }
 
         /// <summary>Calls the method and gives back its result (for StartCoroutine by name).</summary>
-        internal static object Call(MonoBehaviour mb, string name, object arg)
+        internal static object Call(MonoBehaviour mb, string name)
         {
             object[] args;
-            MethodInfo mi = Pick(mb, name, arg, out args);
+            MethodInfo mi = Pick(mb, name, null, out args);
             if (mi == null)
             {
                 return null;

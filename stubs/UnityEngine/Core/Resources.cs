@@ -110,7 +110,7 @@ namespace UnityEngine
         }
 
         /// <summary>Every asset of the type in that folder and its subfolders.</summary>
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        static Object[] LoadAll(string path, Type systemTypeInstance)
         {
             List<Object> found = new List<Object>();
             string rel = Clean(path);

@@ -26,23 +26,6 @@ namespace UnityEngine
             get { return s_UnscaledDeltaTime; }
         }
 
-        public static float smoothDeltaTime
-        {
-            get { return s_DeltaTime; }
-        }
-
-        public static float fixedDeltaTime = 0.02f;
-
-        public static float time
-        {
-            get { return (float)s_Time; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)s_UnscaledTime; }

@@ -16,7 +16,7 @@ namespace UnityEngine
     /// [NonSerialized]) of serializable types, base class fields first; each field written as
     /// its declared type (no polymorphism); a null string written as "", a null list as [], a
     /// null [Serializable] class as an object of default fields; enums as numbers; floats with
-    /// a decimal point (1.0); compact unless prettyPrint.
+    /// a decimal point (1.0); compact.
     /// </summary>
     public static class JsonUtility
     {
@@ -26,11 +26,6 @@ namespace UnityEngine
         static readonly ConcurrentDictionary<Type, FieldInfo[]> s_Fields = new ConcurrentDictionary<Type, FieldInfo[]>();
 
         public static string ToJson(object obj)
-        {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null)
             {
@@ -46,7 +41,7 @@ namespace UnityEngine
                 // Only an object can be the top level.
                 return "{}";
             }
-            Writer w = new Writer(prettyPrint);
+            Writer w = new Writer();
             w.WriteObject(obj, type, 0);
             return w.ToString();
         }
@@ -57,7 +52,7 @@ namespace UnityEngine
             return result == null ? default(T) : (T)result;
         }
 
-        public static object FromJson(string json, Type type)
+        static object FromJson(string json, Type type)
         {
             if (type == null)
             {
@@ -188,25 +183,10 @@ namespace UnityEngine
         sealed class Writer
         {
             readonly StringBuilder m_Out = new StringBuilder();
-            readonly bool m_Pretty;
-            int m_Indent;
-
-            internal Writer(bool pretty)
-            {
-                m_Pretty = pretty;
-            }
 
             public override string ToString()
             {
                 return m_Out.ToString();
-            }
-
-            void NewLine()
-            {
-                if (m_Pretty)
-                {
-                    m_Out.Append('\n').Append(' ', m_Indent * 4);
-                }
             }
 
             internal void WriteObject(object value, Type type, int depth)
@@ -216,7 +196,6 @@ namespace UnityEngine
                     value = NewInstance(type);
                 }
                 m_Out.Append('{');
-                m_Indent++;
                 bool first = true;
                 foreach (FieldInfo f in Fields(type))
                 {
@@ -229,15 +208,9 @@ namespace UnityEngine
                         m_Out.Append(',');
                     }
                     first = false;
-                    NewLine();
                     WriteString(f.Name);
-                    m_Out.Append(m_Pretty ? ": " : ":");
+                    m_Out.Append(":");
                     WriteValue(f.GetValue(value), f.FieldType, depth);
-                }
-                m_Indent--;
-                if (!first)
-                {
-                    NewLine();
                 }
                 m_Out.Append('}');
             }
@@ -296,7 +269,6 @@ namespace UnityEngine
                 {
                     Type element = ElementType(t);
                     m_Out.Append('[');
-                    m_Indent++;
                     bool first = true;
                     if (v != null)
                     {
@@ -307,14 +279,8 @@ namespace UnityEngine
                                 m_Out.Append(',');
                             }
                             first = false;
-                            NewLine();
                             WriteValue(item, element, depth);
                         }
-                    }
-                    m_Indent--;
-                    if (!first)
-                    {
-                        NewLine();
                     }
                     m_Out.Append(']');
                 }
@@ -348,20 +314,16 @@ namespace UnityEngine
                     }
                 }
                 m_Out.Append('{');
-                m_Indent++;
                 for (int i = 0; i < names.Length; i++)
                 {
                     if (i > 0)
                     {
                         m_Out.Append(',');
                     }
-                    NewLine();
                     WriteString(names[i]);
-                    m_Out.Append(m_Pretty ? ": " : ":");
+                    m_Out.Append(":");
                     m_Out.Append(values[i]);
                 }
-                m_Indent--;
-                NewLine();
                 m_Out.Append('}');
             }
 

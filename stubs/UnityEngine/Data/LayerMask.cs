@@ -15,12 +15,6 @@ namespace UnityEngine
         public int value
         {
             get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.m_Mask;
         }
 
         public static implicit operator LayerMask(int intVal)
@@ -87,16 +81,6 @@ namespace UnityEngine
                 return -1;
             }
             return Array.IndexOf(Names(), layerName);
-        }
-
-        /// <summary>The name of a layer, "" when it has none.</summary>
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= 32)
-            {
-                return "";
-            }
-            return Names()[layer] ?? "";
         }
 
         /// <summary>The mask of the named layers; unknown names add nothing.</summary>

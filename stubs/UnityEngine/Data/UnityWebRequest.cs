@@ -3,32 +3,13 @@ using System;
 using System.IO;
 using System.Text;
 
-namespace UnityEngine
-{
-    public class AsyncOperation : YieldInstruction
-    {
-        internal bool m_Done;
-
-        public bool isDone
-        {
-            get { return m_Done; }
-        }
-
-        public float progress
-        {
-            get { return m_Done ? 1f : 0f; }
-        }
-    }
-}
-
 namespace UnityEngine.Networking
 {
-    public sealed class UnityWebRequestAsyncOperation : AsyncOperation
+    public sealed class UnityWebRequestAsyncOperation : YieldInstruction
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
-    public class DownloadHandler : IDisposable
+    public class DownloadHandler
     {
         internal byte[] m_Data;
         internal bool m_Done;
@@ -38,19 +19,10 @@ namespace UnityEngine.Networking
             get { return m_Done; }
         }
 
-        public byte[] data
-        {
-            get { return m_Data; }
-        }
-
         /// <summary>The bytes as UTF-8 (a byte order mark stays, as in Unity).</summary>
         public string text
         {
             get { return m_Data == null ? null : Encoding.UTF8.GetString(m_Data); }
-        }
-
-        public void Dispose()
-        {
         }
     }
 
@@ -58,7 +30,7 @@ namespace UnityEngine.Networking
     /// Reads a local file when sent, at once: no network here. A missing file gives the error
     /// Unity gives for a file:// URI it cannot open.
     /// </summary>
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         readonly string m_LocalPath;
         bool m_Sent;
@@ -68,21 +40,6 @@ namespace UnityEngine.Networking
         UnityWebRequest(string localPath)
         {
             m_LocalPath = localPath;
-        }
-
-        public static UnityWebRequest Get(string uri)
-        {
-            if (uri == null)
-            {
-                throw new ArgumentNullException("uri");
-            }
-            if (uri.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
-            {
-                Uri parsed;
-                return new UnityWebRequest(Uri.TryCreate(uri, UriKind.Absolute, out parsed) ? parsed.LocalPath : null);
-            }
-            // A path without a scheme is a local file, as Unity takes it.
-            return new UnityWebRequest(uri.Contains("://") ? null : uri);
         }
 
         public static UnityWebRequest Get(Uri uri)
@@ -98,11 +55,6 @@ namespace UnityEngine.Networking
         public string error
         {
             get { return m_Error; }
-        }
-
-        public bool isDone
-        {
-            get { return m_Sent; }
         }
 
         public DownloadHandler downloadHandler
@@ -137,15 +89,7 @@ namespace UnityEngine.Networking
                 }
             }
             m_Download.m_Done = true;
-            UnityWebRequestAsyncOperation op = new UnityWebRequestAsyncOperation();
-            op.webRequest = this;
-            op.m_Done = true;
-            return op;
-        }
-
-        public void Dispose()
-        {
-            m_Download.Dispose();
+            return new UnityWebRequestAsyncOperation();
         }
     }
 }

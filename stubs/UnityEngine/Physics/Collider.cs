@@ -11,7 +11,6 @@ namespace UnityEngine
         public bool enabled
         {
             get { return m_Enabled; }
-            set { m_Enabled = value; }
         }
 
         /// <summary>The collider's solid in world space, as the transform places it now.</summary>
@@ -26,12 +25,6 @@ namespace UnityEngine
     {
         Vector3 m_Center = Vector3.zero;
         Vector3 m_Size = Vector3.one;
-
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
 
         public Vector3 size
         {
@@ -54,18 +47,6 @@ namespace UnityEngine
     {
         Vector3 m_Center = Vector3.zero;
         float m_Radius = 0.5f;
-
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        public float radius
-        {
-            get { return m_Radius; }
-            set { m_Radius = value; }
-        }
 
         internal override WorldShape GetWorldShape()
         {

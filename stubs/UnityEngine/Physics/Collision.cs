@@ -4,36 +4,15 @@ namespace UnityEngine
     public struct ContactPoint
     {
         Vector3 m_Point;
-        Vector3 m_Normal;
-        Collider m_ThisCollider;
-        Collider m_OtherCollider;
 
-        internal ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
+        internal ContactPoint(Vector3 point)
         {
             m_Point = point;
-            m_Normal = normal;
-            m_ThisCollider = thisCollider;
-            m_OtherCollider = otherCollider;
         }
 
         public Vector3 point
         {
             get { return m_Point; }
-        }
-
-        public Vector3 normal
-        {
-            get { return m_Normal; }
-        }
-
-        public Collider thisCollider
-        {
-            get { return m_ThisCollider; }
-        }
-
-        public Collider otherCollider
-        {
-            get { return m_OtherCollider; }
         }
     }
 
@@ -47,11 +26,6 @@ namespace UnityEngine
         {
             m_Collider = other;
             m_Contacts = contacts;
-        }
-
-        public Collider collider
-        {
-            get { return m_Collider; }
         }
 
         public GameObject gameObject
@@ -73,37 +47,11 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        Vector3 m_Point;
-        Vector3 m_Normal;
-        float m_Distance;
         Collider m_Collider;
 
-        internal RaycastHit(Vector3 point, Vector3 normal, float distance, Collider collider)
+        internal RaycastHit(Collider collider)
         {
-            m_Point = point;
-            m_Normal = normal;
-            m_Distance = distance;
             m_Collider = collider;
-        }
-
-        public Vector3 point
-        {
-            get { return m_Point; }
-        }
-
-        public Vector3 normal
-        {
-            get { return m_Normal; }
-        }
-
-        public float distance
-        {
-            get { return m_Distance; }
-        }
-
-        public Collider collider
-        {
-            get { return m_Collider; }
         }
 
         public Transform transform

@@ -77,10 +77,9 @@ namespace UnityEngine
         }
 
         /// <summary>Where a ray (unit direction) enters the solid; a ray that starts inside misses.</summary>
-        internal bool Raycast(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
+        internal bool Raycast(Vector3 origin, Vector3 dir, out float distance)
         {
             distance = 0f;
-            normal = Vector3.zero;
             if (ContainsStrictly(origin))
             {
                 return false;
@@ -96,14 +95,11 @@ namespace UnityEngine
                     return false;
                 }
                 distance = Math.Max(0f, -b - (float)Math.Sqrt(disc));
-                Vector3 n = origin + dir * distance - center;
-                normal = n.sqrMagnitude > 0f ? n.normalized : -dir;
                 return true;
             }
             // Slabs along the box's axes.
             float tMin = float.NegativeInfinity;
             float tMax = float.PositiveInfinity;
-            Vector3 enterNormal = -dir;
             for (int i = 0; i < 3; i++)
             {
                 Vector3 a = Axis(i);
@@ -128,7 +124,6 @@ namespace UnityEngine
                 if (t1 > tMin)
                 {
                     tMin = t1;
-                    enterNormal = d > 0f ? -a : a;
                 }
                 tMax = Math.Min(tMax, t2);
                 if (tMin > tMax)
@@ -141,7 +136,6 @@ namespace UnityEngine
                 return false;
             }
             distance = Math.Max(0f, tMin);
-            normal = enterNormal;
             return true;
         }
 
@@ -245,32 +239,16 @@ namespace UnityEngine
             return Raycast(origin, direction, out hit, Mathf.Infinity);
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance);
-        }
-
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
             return Raycast(origin, direction, out hitInfo, Mathf.Infinity);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
         }
 
         /// <summary>
         /// The nearest enabled collider on an active object that the ray enters within maxDistance.
         /// A collider the ray starts inside is not hit, as in Unity.
         /// </summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+        static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
             if (direction.sqrMagnitude == 0f)
@@ -287,12 +265,11 @@ namespace UnityEngine
                     continue;
                 }
                 float distance;
-                Vector3 normal;
-                if (c.GetWorldShape().Raycast(origin, dir, out distance, out normal) && distance <= best && (!found || distance < best))
+                if (c.GetWorldShape().Raycast(origin, dir, out distance) && distance <= best && (!found || distance < best))
                 {
                     found = true;
                     best = distance;
-                    hitInfo = new RaycastHit(origin + dir * distance, normal, distance, c);
+                    hitInfo = new RaycastHit(c);
                 }
             }
             return found;
@@ -348,7 +325,7 @@ namespace UnityEngine
                 {
                     WorldShape sa = shapes[colliders.IndexOf(p.a)];
                     WorldShape sb = shapes[colliders.IndexOf(p.b)];
-                    enters.Add(new KeyValuePair<Pair, ContactPoint[]>(p, new ContactPoint[] { Contact(p.a, sa, p.b, sb), Contact(p.b, sb, p.a, sa) }));
+                    enters.Add(new KeyValuePair<Pair, ContactPoint[]>(p, new ContactPoint[] { Contact(sa, sb), Contact(sb, sa) }));
                 }
             }
             s_Touching = touching;
@@ -365,16 +342,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// The contact that self's object is told: the point of the other collider nearest self's
-        /// centre, with the normal from that point toward self's centre (up when they coincide).
-        /// </summary>
-        static ContactPoint Contact(Collider self, WorldShape selfShape, Collider other, WorldShape otherShape)
+        /// <summary>The contact that self's object is told: the point of the other collider nearest self's centre.</summary>
+        static ContactPoint Contact(WorldShape selfShape, WorldShape otherShape)
         {
-            Vector3 point = otherShape.ClosestPoint(selfShape.center);
-            Vector3 toSelf = selfShape.center - point;
-            Vector3 normal = toSelf.sqrMagnitude > 1e-12f ? toSelf.normalized : Vector3.up;
-            return new ContactPoint(point, normal, self, other);
+            return new ContactPoint(otherShape.ClosestPoint(selfShape.center));
         }
 
         /// <summary>The message goes to every script of self's object while that object is still in the scene and active.</summary>
@@ -391,7 +362,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb != null && !mb.m_Destroyed)
                 {
-                    Messages.Send(mb, message, collision, false);
+                    Messages.Send(mb, message, collision);
                 }
             }
         }

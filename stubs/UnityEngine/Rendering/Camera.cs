@@ -9,10 +9,8 @@ namespace UnityEngine
     public enum CameraClearFlags
     {
         Skybox = 1,
-        Color = 2,
         SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
+        Depth = 3
     }
 
     public class Camera : Behaviour
@@ -106,12 +104,6 @@ namespace UnityEngine
             set { m_CullingMask = value; }
         }
 
-        public Color backgroundColor
-        {
-            get { return m_BackgroundColor; }
-            set { m_BackgroundColor = value; }
-        }
-
         public RenderTexture targetTexture
         {
             get { return m_TargetTexture; }
@@ -131,7 +123,7 @@ namespace UnityEngine
         }
 
         /// <summary>World to camera space; camera space looks down -z (OpenGL convention), as in Unity.</summary>
-        public Matrix4x4 worldToCameraMatrix
+        Matrix4x4 worldToCameraMatrix
         {
             get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * transform.worldToLocalMatrix; }
         }
@@ -159,16 +151,6 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth
-        {
-            get { return (int)Mathf.Round(PixelRect.width); }
-        }
-
-        public int pixelHeight
-        {
-            get { return (int)Mathf.Round(PixelRect.height); }
-        }
-
         /// <summary>
         /// Pixel coordinates in this camera's viewport (origin bottom left); z is the distance in
         /// front of the camera along its view axis, in world units.
@@ -181,22 +163,6 @@ namespace UnityEngine
             float x = pr.x + (clip.x / clip.w + 1f) * 0.5f * pr.width;
             float y = pr.y + (clip.y / clip.w + 1f) * 0.5f * pr.height;
             return new Vector3(x, y, -view.z);
-        }
-
-        /// <summary>The first enabled camera tagged MainCamera on an active object, else null.</summary>
-        public static Camera main
-        {
-            get
-            {
-                foreach (Camera c in Engine.Live<Camera>())
-                {
-                    if (c.enabled && c.CompareTag("MainCamera"))
-                    {
-                        return c;
-                    }
-                }
-                return null;
-            }
         }
 
         public void AddCommandBuffer(CameraEvent evt, CommandBuffer buffer)
@@ -215,7 +181,7 @@ namespace UnityEngine
             m_CommandBuffers.Remove(evt);
         }
 
-        public CommandBuffer[] GetCommandBuffers(CameraEvent evt)
+        CommandBuffer[] GetCommandBuffers(CameraEvent evt)
         {
             List<CommandBuffer> list;
             return m_CommandBuffers.TryGetValue(evt, out list) ? list.ToArray() : new CommandBuffer[0];
@@ -243,7 +209,7 @@ namespace UnityEngine
                 }
             }
             m_RenderCount++;
-            // Depth-only and Nothing keep what the target already shows.
+            // Depth-only keeps what the target already shows.
             bool clearsColor = m_ClearFlags == CameraClearFlags.SolidColor || m_ClearFlags == CameraClearFlags.Skybox;
             if (!IsNull(m_TargetTexture))
             {
@@ -275,7 +241,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (!IsNull(mb) && mb.enabled && mb.m_Awoken)
                 {
-                    Messages.Send(mb, message, null, false);
+                    Messages.Send(mb, message, null);
                 }
             }
         }

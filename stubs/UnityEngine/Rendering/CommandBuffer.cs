@@ -15,31 +15,10 @@ namespace UnityEngine.Rendering
         /// <summary>The recorded global matrix arrays, in order: each a name and a copy of the array.</summary>
         internal readonly List<KeyValuePair<string, Matrix4x4[]>> m_MatrixArrays = new List<KeyValuePair<string, Matrix4x4[]>>();
 
-        string m_Name = "";
-
-        public string name
-        {
-            get { return m_Name; }
-            set { m_Name = value; }
-        }
-
         /// <summary>Records the call; it sets the shader global when a camera runs the buffer.</summary>
         public void SetGlobalMatrixArray(string propertyName, Matrix4x4[] values)
         {
             m_MatrixArrays.Add(new KeyValuePair<string, Matrix4x4[]>(propertyName, (Matrix4x4[])values.Clone()));
-        }
-
-        /// <summary>The last matrix array recorded under that name, or null.</summary>
-        internal Matrix4x4[] GetMatrixArray(string propertyName)
-        {
-            for (int i = m_MatrixArrays.Count - 1; i >= 0; i--)
-            {
-                if (m_MatrixArrays[i].Key == propertyName)
-                {
-                    return (Matrix4x4[])m_MatrixArrays[i].Value.Clone();
-                }
-            }
-            return null;
         }
 
         internal void Execute()

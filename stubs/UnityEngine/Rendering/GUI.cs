@@ -6,9 +6,7 @@ namespace UnityEngine
     public enum FontStyle
     {
         Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        BoldAndItalic = 3
+        Bold = 1
     }
 
     public class GUIStyleState
@@ -24,12 +22,9 @@ namespace UnityEngine
         public GUIStyleState normal
         {
             get { return m_Normal; }
-            set { m_Normal = value; }
         }
 
         public FontStyle fontStyle = FontStyle.Normal;
-        /// <summary>0 uses the font's own size.</summary>
-        public int fontSize;
     }
 
     public static class GUI

@@ -20,18 +20,6 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        public Material sharedMaterial
-        {
-            get { return m_Materials.Length == 0 ? null : m_Materials[0]; }
-            set { SetFirst(value); }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
-        }
-
         /// <summary>
         /// The first material, as this renderer's own copy: the first read copies the shared
         /// material and uses the copy from then on, as Unity does.
@@ -53,7 +41,6 @@ namespace UnityEngine
                 }
                 return (Material[])m_Materials.Clone();
             }
-            set { sharedMaterials = value; }
         }
 
         Material Own(int index)
@@ -106,18 +93,8 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        Dictionary<int, float> m_BlendShapeWeights = new Dictionary<int, float>();
-
         public void SetBlendShapeWeight(int index, float value)
         {
-            m_BlendShapeWeights[index] = value;
-        }
-
-        /// <summary>0 for a blend shape never set.</summary>
-        public float GetBlendShapeWeight(int index)
-        {
-            float value;
-            return m_BlendShapeWeights.TryGetValue(index, out value) ? value : 0f;
         }
     }
 
@@ -125,11 +102,8 @@ namespace UnityEngine
     {
         // A new line has two points, as in Unity.
         Vector3[] m_Positions = { Vector3.zero, new Vector3(0f, 0f, 1f) };
-        float m_StartWidth = 1f;
-        float m_EndWidth = 1f;
         Color m_StartColor = Color.white;
         Color m_EndColor = Color.white;
-        bool m_UseWorldSpace = true;
 
         /// <summary>Resizing keeps the existing points; new ones are at the origin.</summary>
         public int positionCount
@@ -167,20 +141,6 @@ namespace UnityEngine
         /// <summary>The old call for the start and end widths.</summary>
         public void SetWidth(float start, float end)
         {
-            m_StartWidth = start;
-            m_EndWidth = end;
-        }
-
-        public float startWidth
-        {
-            get { return m_StartWidth; }
-            set { m_StartWidth = value; }
-        }
-
-        public float endWidth
-        {
-            get { return m_EndWidth; }
-            set { m_EndWidth = value; }
         }
 
         public Color startColor
@@ -193,12 +153,6 @@ namespace UnityEngine
         {
             get { return m_EndColor; }
             set { m_EndColor = value; }
-        }
-
-        public bool useWorldSpace
-        {
-            get { return m_UseWorldSpace; }
-            set { m_UseWorldSpace = value; }
         }
     }
 
@@ -218,7 +172,6 @@ namespace UnityEngine
         public Bounds bounds
         {
             get { return m_Bounds; }
-            set { m_Bounds = value; }
         }
     }
 }

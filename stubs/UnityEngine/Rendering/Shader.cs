@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         static readonly HashSet<string> s_Keywords = new HashSet<string>();
         static readonly Dictionary<string, Matrix4x4[]> s_MatrixArrays = new Dictionary<string, Matrix4x4[]>();
-        static readonly Dictionary<string, Vector4[]> s_VectorArrays = new Dictionary<string, Vector4[]>();
 
         internal Shader(string name)
         {
@@ -37,7 +36,6 @@ namespace UnityEngine
 
         public static void SetGlobalVectorArray(string name, Vector4[] values)
         {
-            s_VectorArrays[name] = (Vector4[])values.Clone();
         }
 
         /// <summary>A copy of the array last set under that name, or null if none was set.</summary>
@@ -45,12 +43,6 @@ namespace UnityEngine
         {
             Matrix4x4[] values;
             return s_MatrixArrays.TryGetValue(name, out values) ? (Matrix4x4[])values.Clone() : null;
-        }
-
-        public static Vector4[] GetGlobalVectorArray(string name)
-        {
-            Vector4[] values;
-            return s_VectorArrays.TryGetValue(name, out values) ? (Vector4[])values.Clone() : null;
         }
 
         /// <summary>
@@ -61,7 +53,6 @@ namespace UnityEngine
         {
             s_Keywords.Clear();
             s_MatrixArrays.Clear();
-            s_VectorArrays.Clear();
             RenderTexture.s_Active = null;
             Camera.s_ScreenColor = Color.black;
         }

@@ -6,7 +6,6 @@ namespace UnityEngine
         string m_Text = "";
         float m_CharacterSize = 1f;
         int m_FontSize;
-        Color m_Color = Color.white;
 
         public string text
         {
@@ -25,12 +24,6 @@ namespace UnityEngine
         {
             get { return m_FontSize; }
             set { m_FontSize = value; }
-        }
-
-        public Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
         }
     }
 }

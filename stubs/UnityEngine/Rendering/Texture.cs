@@ -8,14 +8,12 @@ namespace UnityEngine
     public enum TextureFormat
     {
         RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
+        RGBA32 = 4
     }
 
     public enum RenderTextureFormat
     {
         ARGB32 = 0,
-        Depth = 1,
         Default = 7
     }
 
@@ -43,10 +41,6 @@ namespace UnityEngine
         Color32 m_Fill;
         Sprite m_Sprite;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
-        {
-        }
-
         /// <summary>A new texture's content is undefined in Unity; here it starts transparent black.</summary>
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
@@ -54,11 +48,6 @@ namespace UnityEngine
             m_Height = height;
             m_Format = textureFormat;
             m_Fill = Stored(new Color(0f, 0f, 0f, 0f));
-        }
-
-        public TextureFormat format
-        {
-            get { return m_Format; }
         }
 
         bool HasAlpha
@@ -77,22 +66,6 @@ namespace UnityEngine
             return s;
         }
 
-        // Coordinates outside the texture repeat (the default wrap mode).
-        int Index(int x, int y)
-        {
-            x %= m_Width;
-            y %= m_Height;
-            if (x < 0)
-            {
-                x += m_Width;
-            }
-            if (y < 0)
-            {
-                y += m_Height;
-            }
-            return y * m_Width + x;
-        }
-
         void Unpack()
         {
             if (m_Pixels == null)
@@ -100,25 +73,6 @@ namespace UnityEngine
                 m_Pixels = new Color32[m_Width * m_Height];
                 Array.Fill(m_Pixels, m_Fill);
             }
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            if (m_Width <= 0 || m_Height <= 0)
-            {
-                return new Color(0f, 0f, 0f, 0f);
-            }
-            return m_Pixels == null ? m_Fill : m_Pixels[Index(x, y)];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (m_Width <= 0 || m_Height <= 0)
-            {
-                return;
-            }
-            Unpack();
-            m_Pixels[Index(x, y)] = Stored(color);
         }
 
         /// <summary>
@@ -250,7 +204,7 @@ namespace UnityEngine
         {
             if (m_Sprite == null)
             {
-                m_Sprite = new Sprite(this, new Rect(0f, 0f, m_Width, m_Height));
+                m_Sprite = new Sprite(this);
             }
             return m_Sprite;
         }
@@ -313,8 +267,6 @@ namespace UnityEngine
         static int s_LastNativeId;
         internal static RenderTexture s_Active;
 
-        int m_Depth;
-        RenderTextureFormat m_Format;
         int m_AntiAliasing = 1;
         bool m_Created;
         int m_NativeId;
@@ -331,20 +283,6 @@ namespace UnityEngine
         {
             m_Width = width;
             m_Height = height;
-            m_Depth = depth;
-            m_Format = format;
-        }
-
-        public int depth
-        {
-            get { return m_Depth; }
-            set { m_Depth = value; }
-        }
-
-        public RenderTextureFormat format
-        {
-            get { return m_Format; }
-            set { m_Format = value; }
         }
 
         public int antiAliasing
@@ -402,23 +340,16 @@ namespace UnityEngine
     public sealed class Sprite : Object
     {
         readonly Texture2D m_Texture;
-        readonly Rect m_Rect;
 
-        internal Sprite(Texture2D texture, Rect rect)
+        internal Sprite(Texture2D texture)
         {
             m_Texture = texture;
-            m_Rect = rect;
             name = texture.name;
         }
 
         public Texture2D texture
         {
             get { return m_Texture; }
-        }
-
-        public Rect rect
-        {
-            get { return m_Rect; }
         }
     }
 }

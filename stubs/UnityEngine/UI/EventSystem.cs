@@ -22,13 +22,6 @@ namespace UnityEngine.EventSystems
                 s_Enabled.RemoveAll(e => Object.IsNull(e));
                 return s_Enabled.Count > 0 ? s_Enabled[0] : null;
             }
-            set
-            {
-                if (!Object.IsNull(value) && s_Enabled.Remove(value))
-                {
-                    s_Enabled.Insert(0, value);
-                }
-            }
         }
 
         protected virtual void OnEnable()
@@ -67,12 +60,8 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public abstract class BaseInputModule : UIBehaviour
-    {
-    }
-
     /// <summary>The input module the scene pairs with its EventSystem; the clicks come through the EventSystem here.</summary>
-    public class StandaloneInputModule : BaseInputModule
+    public class StandaloneInputModule : UIBehaviour
     {
     }
 }

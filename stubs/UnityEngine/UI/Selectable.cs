@@ -9,12 +9,6 @@ namespace UnityEngine.UI
         [SerializeField]
         bool m_Interactable = true;
 
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
         /// <summary>Whether a click can reach it: enabled, interactable, on an active object.</summary>
         internal bool IsClickable()
         {
@@ -62,26 +56,6 @@ namespace UnityEngine.UI
 
         [SerializeField]
         float m_Value;
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set
-            {
-                m_MinValue = value;
-                m_Value = ClampValue(m_Value);
-            }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set
-            {
-                m_MaxValue = value;
-                m_Value = ClampValue(m_Value);
-            }
-        }
 
         // Kept between minValue and maxValue, as Unity does.
         public float value

@@ -19,7 +19,6 @@ namespace UnityEngine.UI
         public int fontSize
         {
             get { return m_FontSize; }
-            set { m_FontSize = value; }
         }
     }
 }
