@@ -46,39 +46,19 @@ namespace UnityEngine
             {
                 Engine.FinishLoading();
             }
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (Type t in PrefabLoader.LoadedTypes())
             {
-                if (a.IsDynamic || a.GetName().Name.StartsWith("System") || a.GetName().Name.StartsWith("Microsoft") || a.GetName().Name.StartsWith("xunit"))
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    continue;
-                }
-                Type[] types;
-                try
-                {
-                    types = a.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    types = e.Types;
-                }
-                foreach (Type t in types)
-                {
-                    if (t == null)
+                    if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null)
                     {
-                        continue;
-                    }
-                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null)
+                        try
                         {
-                            try
-                            {
-                                m.Invoke(null, null);
-                            }
-                            catch (TargetInvocationException e)
-                            {
-                                Debug.LogException(e.InnerException ?? e);
-                            }
+                            m.Invoke(null, null);
+                        }
+                        catch (TargetInvocationException e)
+                        {
+                            Debug.LogException(e.InnerException ?? e);
                         }
                     }
                 }
