@@ -91,11 +91,15 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
-            GameObject go = c.m_GameObject;
-            if (!go.IsLive)
+            if (c.m_GameObject.IsLive)
             {
-                return;
+                Wake(c);
             }
+        }
+
+        /// <summary>A component on an object that is now active: a script wakes, an engine component goes live.</summary>
+        static void Wake(Component c)
+        {
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
@@ -181,18 +185,9 @@ namespace UnityEngine
                 {
                     return;
                 }
-                if (c.m_Destroyed)
+                if (!c.m_Destroyed)
                 {
-                    continue;
-                }
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null)
-                {
-                    AwakeAndEnable(mb);
-                }
-                else if (!(c is Behaviour) || ((Behaviour)c).enabled)
-                {
-                    c.OnLiveChanged(true);
+                    Wake(c);
                 }
             }
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
