@@ -111,20 +111,23 @@ public class GamePartsTests
     public void TheSongsBandsRaiseTheStageAndTheWaterAndSilenceLetsThemSink()
     {
         TestHost.StartGame();
-        AudioClip tone = AudioClip.Create("tone", 44100 * 2, 1, 44100, false);
-        tone.SetData(Enumerable.Range(0, 44100 * 2).Select(i => 0.4f * Mathf.Sin(2 * Mathf.PI * 40 * i / 44100f) + 0.4f * Mathf.Sin(2 * Mathf.PI * 440 * i / 44100f)).ToArray(), 0);
-        AudioSource source = new GameObject("Tone").AddComponent<AudioSource>();
-        source.clip = tone;
-        source.loop = true;
-        source.Play();
-        StageMusic.Instance.Init(source);
+        Host.Press(KeyCode.C);
+        Host.Press(KeyCode.N);
+        Host.Step();
+        Host.Click("Item(Clone)", 2);
+        Host.Press(KeyCode.M);
+        Host.Press(KeyCode.J);
+        // The round's song, silent as shipped, gets two tones: in spectrum bins 1 and 10.
+        AudioClip song = Singleton<BGSoundManager>.Instance.GetComponent<AudioSource>().clip;
+        song.SetData(Enumerable.Range(0, song.samples).Select(i => 0.4f * Mathf.Sin(2 * Mathf.PI * i / 1024f) + 0.4f * Mathf.Sin(2 * Mathf.PI * 10 * i / 1024f)).ToArray(), 0);
         Host.Run(1f);
         Transform stage = GameObject.Find("Stage").transform;
         Material water = GameObject.Find("Water").GetComponent<Renderer>().material;
         float top = Enumerable.Range(0, 8).Max(i => stage.GetChild(i).localPosition.y);
         float wave = water.GetFloat("_wave_power");
         Assert.True(top > 0.5f && wave > 0.5f, top + " " + wave);
-        StageMusic.Instance.Reset();
+        Host.Press(KeyCode.T);
+        Host.Click("Home");
         Host.Run(2f);
         Assert.True(Enumerable.Range(0, 8).Max(i => stage.GetChild(i).localPosition.y) < top / 4);
         Assert.True(water.GetFloat("_wave_power") < wave / 4);

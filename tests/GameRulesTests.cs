@@ -27,12 +27,13 @@ public class GameRulesTests
     {
         Transform sphere = Sphere();
         Assert.Equal(0, Cl_FindSphereHitSection.FindSphereHitSection(sphere, new Vector3(0.01f, 0, 0.3f)));
-        HashSet<int> sectors = new HashSet<int>();
+        // Up, up-left, left, down-left, down, down-right, right, up-right, each 10 degrees on.
+        int[] sectors = new int[8];
         for (int i = 0; i < 8; i++)
         {
-            sectors.Add(Cl_FindSphereHitSection.FindSphereHitSection(sphere, Quaternion.AngleAxis(i * 45 + 10, Vector3.forward) * Vector3.up * 0.5f));
+            sectors[i] = Cl_FindSphereHitSection.FindSphereHitSection(sphere, Quaternion.AngleAxis(i * 45 + 10, Vector3.forward) * Vector3.up * 0.5f);
         }
-        Assert.Equal(new HashSet<int> { 1, 2, 3, 4, 5, 6, 7, 8 }, sectors);
+        Assert.Equal(new[] { 4, 3, 2, 1, 8, 7, 6, 5 }, sectors);
         Assert.Equal(0, Cl_FindSphereHitSectionold.FindSphereHitSection(sphere.gameObject, new Vector3(0, 0, 0.5f), 8));
         Assert.Equal(2, Cl_FindSphereHitSectionold.FindSphereHitSection(sphere.gameObject, Quaternion.AngleAxis(100, Vector3.up) * Vector3.forward, 8));
     }
@@ -69,12 +70,14 @@ public class GameRulesTests
             GameObject target = new GameObject("Target");
             target.AddComponent<SphereCollider>();
             AngleTest test = target.AddComponent<AngleTest>();
-            test.tra = target.transform;
             test.dir = 1;
             new GameObject("Blade").AddComponent<BoxCollider>().transform.position = new Vector3(0, -0.6f, 0);
         });
         Host.Step();
+        // The check's verdict is not kept; with no sphere to check against (tra unset), the hit's
+        // check throws, and the engine logs it.
         Assert.Equal(2, new List<string>(Host.Log).FindAll(l => l == "碰撞").Count);
+        Assert.Contains(Host.Log, l => l.Contains("NullReferenceException"));
     }
 
     [Fact]

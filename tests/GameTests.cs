@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using HVRCORE;
 using UnityEngine;
@@ -30,15 +32,50 @@ public class GameTests
         return Enumerable.Range(0, pool.childCount).Select(i => pool.GetChild(i).GetComponent<AudioSource>()).Any(s => s.isPlaying && s.clip.name == sound.ToString());
     }
 
-    /// <summary>Song list, the n-th song, the sword panel, then J: a round.</summary>
-    static void StartRound(int song = 1)
+    /// <summary>Song list, the n-th song and a difficulty, the sword panel, then J: a round.</summary>
+    static void StartRound(int song = 1, string difficulty = "NORMAL")
     {
         Host.Press(KeyCode.C);
         Host.Press(KeyCode.N);
         Host.Step();
         Host.Click("Item(Clone)", song);
+        Host.Click(difficulty);
         Host.Press(KeyCode.M);
         Host.Press(KeyCode.J);
+    }
+
+    /// <summary>A beatmap file's notes: row, lane (slot - 1) and module id, in the order of rows and lanes.</summary>
+    static List<(int row, int lane, int module)> Beatmap(string file)
+    {
+        List<(int row, int lane, int module)> notes = new List<(int row, int lane, int module)>();
+        System.Text.Json.JsonElement rows = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, file))).RootElement;
+        for (int row = 0; row < rows.GetArrayLength(); row++)
+        {
+            foreach (System.Text.Json.JsonProperty slot in rows[row].EnumerateObject().Where(p => p.Name.StartsWith("ModuleId")))
+            {
+                notes.Add((row, int.Parse(slot.Name.Substring(8)) - 1, slot.Value.GetInt32()));
+            }
+        }
+        return notes.OrderBy(n => n.row).ThenBy(n => n.lane).ToList();
+    }
+
+    /// <summary>
+    /// Steps that long, or until Gameover, adding each note of the board (from index board on) as
+    /// it spawns: the row being read, the lane whose spawn point it stands at, its module id and
+    /// the song's time.
+    /// </summary>
+    static void Spawned(List<(int row, int lane, int module, float at)> notes, float seconds, int board = 0)
+    {
+        BGDataReadManager reader = Singleton<BGDataReadManager>.Instance;
+        for (int f = 0; f < seconds * 30 && !ParameterData.Gameover; f++)
+        {
+            Host.Step();
+            for (int i = board + notes.Count; i < reader.AllBoard.Count; i++)
+            {
+                Vector3 at = reader.AllBoard[i].transform.position;
+                notes.Add((reader.StartId, System.Array.FindIndex(reader.pointCrontroller.Points, p => p.position == at), int.Parse(reader.AllBoard[i].name), Music().time));
+            }
+        }
     }
 
     [Fact]
@@ -100,18 +137,20 @@ public class GameTests
         Host.Click("NORMAL");
         Assert.Equal(".json", ParameterData.difficaut);
         Host.Press(KeyCode.M);
-        Assert.Equal(80, ParameterData.rhythms.Count);
+        Assert.Equal(954, ParameterData.rhythms.Count);
     }
 
     [Fact]
     public void TheChosenSwordIsOnEachHandTheLeftOneTurned()
     {
+        GameObject paiMark = Object.FindObjectOfType<SwordPaiControl>().gamePai;
         Host.Press(KeyCode.M);
-        Assert.Equal(80, ParameterData.rhythms.Count);
+        Assert.Equal(954, ParameterData.rhythms.Count);
         Assert.Equal("DIP", Music().GetComponent<BGSoundManager>() != null ? ParameterData.songName : null);
         Host.Click("Bang");
         Assert.Equal(SwordType.SwordBang, ParameterData.swordType);
         Assert.False(GameObject.Find("Panel_GameHome(Clone)").transform.Find("ChooseSword/PaiT").gameObject.activeSelf);
+        Assert.False(paiMark.activeSelf);
         Host.Press(KeyCode.J);
         GameObject left = BGSwordManager.Instance.LNowHandesword, right = BGSwordManager.Instance.RNowHandesword;
         Assert.Equal(new[] { "SwordBang(Clone)", "SwordBang(Clone)" }, new[] { left.name, right.name });
@@ -119,6 +158,20 @@ public class GameTests
         Assert.Equal("RHandePos", right.transform.parent.name);
         Assert.Equal(180f, Quaternion.Angle(left.transform.rotation, right.transform.rotation), 2);
         Assert.Equal(1f, left.transform.lossyScale.x, 3);
+
+        Host.Press(KeyCode.T);
+        Host.Click("Home");
+        Host.Press(KeyCode.M);
+        Host.Click("Pai");
+        Assert.True(paiMark.activeSelf);
+        Host.Press(KeyCode.J);
+        Assert.True(left == null && right == null);
+        left = BGSwordManager.Instance.LNowHandesword;
+        right = BGSwordManager.Instance.RNowHandesword;
+        Assert.Equal(new[] { "SwordPai(Clone)", "SwordPai(Clone)" }, new[] { left.name, right.name });
+        Assert.Equal("LHandePos", left.transform.parent.name);
+        Assert.Equal(180f, Quaternion.Angle(left.transform.rotation, right.transform.rotation), 2);
+        Assert.Equal(1f, right.transform.lossyScale.x, 3);
     }
 
     [Fact]
@@ -128,19 +181,36 @@ public class GameTests
         Assert.True(Music().isPlaying);
         Assert.Equal("Spark", Music().clip.name);
         Assert.Empty(Object.FindObjectsOfType<FoucesSpeed>());
-        Host.Run(0.5f);
+        List<(int row, int lane, int module, float at)> notes = new List<(int row, int lane, int module, float at)>();
+        Spawned(notes, 0.5f);
         FoucesSpeed first = Assert.Single(Object.FindObjectsOfType<FoucesSpeed>());
         Assert.Equal(new Vector3(0.75f, 0.6f, 30), first.transform.position);
         Assert.Equal(3, first.OrientationID);
-        Host.Run(2f);
+        Spawned(notes, 2f);
         Assert.True(Vector3.Distance(new Vector3(0.75f, 0.6f, -0.3f), first.transform.position) < 1e-3f);
-        Host.Run(5f);
-        float rows = (Music().time - ParameterData.DelayTime) / ParameterData.timeCreat;
-        Assert.InRange(Singleton<BGDataReadManager>.Instance.StartId, rows - 1, rows + 1);
-        Assert.False(ParameterData.Gameover);
-        Host.Run(10f);
+        Spawned(notes, 30f);
         Assert.True(ParameterData.Gameover);
-        Assert.Equal(GamePanState.Playing, GameMusicWork.Instance.gState);
+        Assert.Equal(Beatmap("100101_Spark/Spark.json"), notes.Select(n => (n.row, n.lane, n.module)));
+        Assert.All(notes, n => Assert.InRange(n.at - ParameterData.DelayTime - n.row * ParameterData.timeCreat, -0.04f, 0.04f));
+        // The last row ends the game with no note left flying: each one could be hit.
+        Assert.Empty(Object.FindObjectsOfType<FoucesSpeed>());
+    }
+
+    [Fact]
+    public void ARoundStartedWithNoSongClickedLastsTheFirstSongAndEveryNoteCanBeHit()
+    {
+        Host.Press(KeyCode.C);
+        Host.Press(KeyCode.N);
+        Host.Click("HERD");
+        Host.Press(KeyCode.M);
+        Host.Press(KeyCode.J);
+        Assert.Equal(ParameterData.BgMlongTime, Music().clip.length, 1);
+        int start = Time.frameCount;
+        List<(int row, int lane, int module, float at)> notes = new List<(int row, int lane, int module, float at)>();
+        Spawned(notes, 180f);
+        Assert.InRange((Time.frameCount - start) / 30f, ParameterData.BgMlongTime - 0.1f, ParameterData.BgMlongTime + 0.2f);
+        Assert.Equal(Beatmap("100100_DIP/DIP2.json").Count, notes.Count);
+        Assert.Empty(Object.FindObjectsOfType<FoucesSpeed>());
     }
 
     [Fact]
@@ -168,14 +238,14 @@ public class GameTests
     public void BeyondAHundredGraffitiTheOldestGoes()
     {
         System.Reflection.MethodInfo paint = typeof(DynamicModule).GetMethod("HandleModuleGraffiti", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-        for (int i = 0; i < 101; i++)
+        for (int i = 0; i < 102; i++)
         {
             paint.Invoke(Singleton<DynamicModule>.Instance, new object[] { i % 12, i % 9, Color.white, i % 3 });
         }
         Host.Step();
-        Transform wall = GameObject.Find("0") == null ? GameObject.Find("1").transform.parent : null;
+        Transform wall = GameObject.Find("0") == null && GameObject.Find("1") == null ? GameObject.Find("2").transform.parent : null;
         Assert.Equal(100, wall.childCount);
-        Assert.Equal(1000.01f, wall.GetChild(0).position.z, 3);
+        Assert.Equal(1000.02f, wall.GetChild(0).position.z, 3);
     }
 
     [Fact]
@@ -205,7 +275,10 @@ public class GameTests
         StartRound(2);
         ParameterData.curScore = 12;
         ParameterData.comboParamater = 2;
-        Host.Run(5f);
+        Host.Run(4f);
+        Host.Press(KeyCode.T);
+        Host.Click("Continue");
+        Host.Run(1f);
         Assert.Equal(new[] { "12 PTS", "0", "2" }, Shown());
         GameMainControl hud = Object.FindObjectOfType<GameMainControl>();
         Assert.Equal(0.25f, hud.slider.value, 2);
@@ -228,6 +301,11 @@ public class GameTests
         Host.Run(1f);
         Assert.True(Music().time > at + 0.9f);
         Host.Press(KeyCode.T);
+        Host.Press(KeyCode.Y);
+        Host.Step();
+        Assert.False(ParameterData.Gameover);
+        Assert.True(BGSwordManager.Instance.RNowHandesword.activeSelf);
+        Host.Press(KeyCode.T);
         Host.Click("Home");
         Host.Step(2);
         Assert.Null(Music().clip);
@@ -241,19 +319,39 @@ public class GameTests
     [Fact]
     public void ControllerBottomButtonPausesUStartsAnewAndTheTriggerQuits()
     {
-        StartRound(1);
+        StartRound(1, "HERD");
+        Host.Run(3f);
         HVRDevice.Right.SetPressed(ButtonType.BOTTOMBTN, true);
         Host.Step(2);
         HVRDevice.Right.SetPressed(ButtonType.BOTTOMBTN, false);
         Host.Step();
         Assert.Contains(" -50% COMPLETE", string.Join("|", Shown()));
+        int board = Singleton<BGDataReadManager>.Instance.AllBoard.Count;
         Host.Press(KeyCode.U);
-        Host.Step();
+        Host.Press(KeyCode.U);
+        Assert.Empty(Object.FindObjectsOfType<FoucesSpeed>());
         Assert.Equal(GamePanState.Playing, GameMusicWork.Instance.gState);
         Assert.NotNull(Object.FindObjectOfType<GameMainControl>());
+        List<(int row, int lane, int module, float at)> notes = new List<(int row, int lane, int module, float at)>();
+        Spawned(notes, 2f, board);
+        // The second U's round starts its rows a frame after the first's: row 0 twice, then one
+        // chain reads the rows in order.
+        List<(int row, int lane, int module)> rows = Beatmap("100100_DIP/DIP2.json");
+        Assert.Equal(rows.Where(n => n.row == 0).Concat(rows).Take(notes.Count), notes.Select(n => (n.row, n.lane, n.module)));
+        Assert.True(notes.Count > 10);
         HVRDevice.Right.SetPressed(ButtonType.ButtonTrigger, true);
         Host.Step();
         Assert.True(Host.QuitRequested);
+    }
+
+    [Fact]
+    public void UBeforeAnyBeatmapIsLoadedWaitsForOne()
+    {
+        Host.Press(KeyCode.C);
+        Host.Press(KeyCode.U);
+        Host.Run(1f);
+        Assert.Equal(GamePanState.Playing, GameMusicWork.Instance.gState);
+        Assert.Empty(Object.FindObjectsOfType<FoucesSpeed>());
     }
 
     [Fact]

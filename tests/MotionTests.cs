@@ -52,6 +52,9 @@ public class MotionTests
         left.SetPressed(ButtonType.ButtonTrigger, false);
         Host.Step();
         Assert.Equal(new[] { 0f, 0f, 0f }, new[] { animator.GetFloat("stickTouch"), animator.GetFloat("stickL"), animator.GetFloat("triggerPress") });
+
+        Host.Press(KeyCode.A);
+        Assert.Equal(new[] { 1f, 1f, 1f }, new[] { animator.GetFloat("axTouch"), animator.GetFloat("axPress"), animator.GetFloat("triggerPress") });
     }
 
     [Fact]
@@ -71,6 +74,9 @@ public class MotionTests
         left.SetPressed(ButtonType.ButtonBY, false);
         Host.Step();
         Assert.Equal(new[] { 0f, 1f, 0f }, new[] { animator.GetFloat("byPress"), animator.GetFloat("stickPress"), animator.GetFloat("homePress") });
+        left.SetPressed(ButtonType.ButtonStick, false);
+        Host.Step();
+        Assert.Equal(new[] { 0f, 1f }, new[] { animator.GetFloat("stickPress"), animator.GetFloat("homePress") });
     }
 
     sealed class FloatClose : System.Collections.Generic.IEqualityComparer<float>

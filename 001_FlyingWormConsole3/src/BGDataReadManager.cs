@@ -102,7 +102,8 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
     // Start_Cr_Creat_Module() Called by MusicTime,
     public void CreateModel()
     {
-        // Restarts from the first rhythm row; this does not stop a chain that is already running.
+        // Restarts from the first rhythm row; a chain that is already running is stopped first.
+        StopCoroutine("CraetModels");
         StartId = 0;
         StartCoroutine("CraetModels");
     }
@@ -193,7 +194,8 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
             }
             else
             {
-                // With no rhythm data this restarts at once and never waits.
+                // With no rhythm data this waits a frame, then tries again.
+                yield return null;
                 StartCoroutine("CraetModels");
             }
         }

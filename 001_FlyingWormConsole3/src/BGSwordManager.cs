@@ -7,6 +7,7 @@ public class BGSwordManager : Singleton<BGSwordManager>
 
     public GameObject LNowHandesword;
     public GameObject RNowHandesword;
+    private SwordType m_nowSwordType;
 
     public void Awake()
     {
@@ -33,10 +34,16 @@ public class BGSwordManager : Singleton<BGSwordManager>
     public void CrateToSword(SwordType pan,Transform LParent,Transform RParent)
     {
 
-        // Creates both hand swords only when neither exists yet, so later calls with another type
-        // change nothing.
+        // Creates both hand swords when neither exists yet; swords of another type are replaced.
         if (m_allswordDic.ContainsKey(pan))
         {
+            if (LNowHandesword != null && m_nowSwordType != pan)
+            {
+                Destroy(LNowHandesword);
+                Destroy(RNowHandesword);
+                LNowHandesword = null;
+                RNowHandesword = null;
+            }
             if(LNowHandesword==null && RNowHandesword == null)
             {
                 GameObject swordLTran = GameObject.Instantiate(m_allswordDic[pan]);
@@ -55,6 +62,7 @@ public class BGSwordManager : Singleton<BGSwordManager>
                 swordRTran.transform.localPosition = new Vector3(0, 0, 0);//手剑位置
                 swordRTran.transform.localScale = new Vector3(100,100,100)  ;
                 RNowHandesword = swordRTran;
+                m_nowSwordType = pan;
 
             }
 

@@ -272,10 +272,11 @@ public class DynamicModule : Singleton<DynamicModule>
 
 
         // The new decal has already been added, so 101 children means the oldest is removed.
-        // Destroy is deferred to the end of the frame.
+        // Destroy is deferred to the end of the frame, so the oldest still standing is the one
+        // 101 places from the end.
         if (TotalGraffitiPlane.transform.childCount > 100)
         {
-            Destroy(TotalGraffitiPlane.transform.GetChild(0).gameObject);
+            Destroy(TotalGraffitiPlane.transform.GetChild(TotalGraffitiPlane.transform.childCount - 101).gameObject);
 
         }
 

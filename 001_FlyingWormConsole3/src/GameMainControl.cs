@@ -34,9 +34,9 @@ public class GameMainControl : UIPanelItem
         T_COMBO.text = ParameterData.combo.ToString();
         T_Combopara.text = ParameterData.comboParamater.ToString();
 
-        // Elapsed time only counts while this panel updates. The fill ratio passes 1 if the song
+        // Elapsed time comes from the round's own countdown. The fill ratio passes 1 if the song
         // runs past BgMlongTime.
-        timeD = timeD + Time.deltaTime;
+        timeD = ParameterData.BgMlongTime - Singleton<GameMusicWork>.Instance.DownTimeone;
         slider.value = timeD / ParameterData.BgMlongTime;
         m_progree.material.SetFloat("_Fill",timeD / ParameterData.BgMlongTime);
     }

@@ -110,7 +110,10 @@ public class HVR6DOFControllerAnimator : MonoBehaviour
 
         // Runs before input is read, so every parameter whose flag is clear is forced back to zero
         // each frame. Flags set by this frame's input take effect on the model in the same frame.
+        // The keyboard is read before an available controller, which keeps the last word on the
+        // Home press they share.
         ListeningAnimStatus();
+        HandlerCtlByKeyCode();
         AnimationProcess();
     }
 

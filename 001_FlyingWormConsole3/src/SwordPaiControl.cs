@@ -13,9 +13,9 @@ public class SwordPaiControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Mirrors ParameterData.isSwordPai every frame, so it overrides any other toggling of
+        // Mirrors the chosen sword type every frame, so it overrides any other toggling of
         // gamePai.
-        if (ParameterData.isSwordPai)
+        if (ParameterData.swordType == SwordType.SwordPai)
         {
             gamePai.SetActive(true);
         }

@@ -46,23 +46,26 @@ public class TEST : MonoBehaviour
             Time.timeScale = 0;
         }
 
-        // Y resumes the game: music continues and timeScale goes back to 1.
+        // Y resumes the game: music continues, timeScale goes back to 1 and the round plays on.
         if (Input.GetKeyDown(KeyCode.Y))
         {
             print("HHHHHHH");
             Singleton<BGSoundManager>.Instance.ContiueBg();
             Time.timeScale = 1;
             Singleton<BGUIManager>.Instance.OpenToPanel(PanelType.Panel_GameMain);
+            ParameterData.Gameover = false;
         }
 
         // U goes home. timeScale is set back to 1 before StarGame, so a game started after a T
-        // pause does not begin frozen.
+        // pause does not begin frozen; the old round's spawning stops and its notes are removed.
         if (Input.GetKeyDown(KeyCode.U))
         {
             print("VVVVVVVVVVVVVVVV");
             Singleton<BGSoundManager>.Instance.StopBg();
             Time.timeScale = 1;
             Singleton<BGUIManager>.Instance.OpenToPanel(PanelType.Panel_GameHome);
+            Singleton<BGDataReadManager>.Instance.StopCoroutine("CraetModels");
+            Singleton<BGDataReadManager>.Instance.DeleteBoard();
             Singleton<GameMusicWork>.Instance.StarGame();
         }
 

@@ -89,7 +89,13 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return StartCoroutine(routine);
+            return Coroutines.Start(this, routine, methodName);
+        }
+
+        /// <summary>Stops the coroutines started by that method name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            Coroutines.StopAll(this, methodName);
         }
 
         public void StopAllCoroutines()

@@ -33,6 +33,7 @@ namespace UnityEngine
         internal bool m_WaitEndOfFrame;
         internal int m_EndOfFrame;
         internal Coroutine m_Nested;
+        internal string m_Name;
     }
 
     internal static class Coroutines
@@ -48,7 +49,7 @@ namespace UnityEngine
             internal double m_Time;
         }
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string name = null)
         {
             if (routine == null)
             {
@@ -62,6 +63,7 @@ namespace UnityEngine
             Coroutine c = new Coroutine();
             c.m_Owner = owner;
             c.m_Routine = routine;
+            c.m_Name = name;
             s_Running.Add(c);
             Advance(c);
             return c;
@@ -164,11 +166,12 @@ namespace UnityEngine
             s_Running.RemoveAll(c => c.m_Done);
         }
 
-        internal static void StopAll(MonoBehaviour owner)
+        /// <summary>The owner's coroutines; with a name, only those started by that name.</summary>
+        internal static void StopAll(MonoBehaviour owner, string name = null)
         {
             foreach (Coroutine c in s_Running)
             {
-                if (c.m_Owner == (object)owner)
+                if (c.m_Owner == (object)owner && (name == null || c.m_Name == name))
                 {
                     c.m_Done = true;
                 }
