@@ -83,32 +83,34 @@ public class SdkTests
         return answer.Result;
     }
 
+    static JsonElement Child(JsonElement item, string name)
+    {
+        return item.GetProperty("child").EnumerateArray().First(e => e.GetProperty("name").GetString() == name);
+    }
+
     [Fact]
     public void DfxGivesTheSceneTreeAndWhatAControllerPointsAt()
     {
-        Host.SetSystemProperty("hvr.unity.prop", "4");
-        Host.BuildScene(() =>
-        {
-            new GameObject("HVRCamera").AddComponent<HVRRenderMgrCore>();
-            new GameObject("RightController");
-            new GameObject("LeftController").transform.rotation = Quaternion.Euler(0, 180, 0);
-            GameObject target = new GameObject("Target");
-            target.transform.position = new Vector3(0, 0, 5);
-            target.AddComponent<BoxCollider>();
-            new GameObject("Hidden").SetActive(false);
-        });
-        Host.Step(2);
+        TestHost.StartGame(() => Host.SetSystemProperty("hvr.unity.prop", "4"));
+        Host.Press(KeyCode.C);
+        Host.Press(KeyCode.N);
+        Host.Step();
 
         JsonElement all = JsonDocument.Parse(Ask("getAllGameObjects")).RootElement.GetProperty("GameObjects");
         JsonElement rig = all.EnumerateArray().Single(e => e.GetProperty("name").GetString() == "HVRCamera");
         Assert.Equal(new[] { "Center Camera", "Left Camera", "Right Camera" }, rig.GetProperty("child").EnumerateArray().Select(e => e.GetProperty("name").GetString()).Take(3));
         Assert.False(rig.GetProperty("child")[1].TryGetProperty("child", out _));
-        Assert.Contains(all.EnumerateArray(), e => e.GetProperty("name").GetString() == "Target" && e.GetProperty("collider").GetString() == "True");
-        Assert.DoesNotContain(all.EnumerateArray(), e => e.GetProperty("name").GetString() == "Hidden");
+        Assert.Contains(all.EnumerateArray(), e => e.GetProperty("name").GetString() == "MissWall" && e.GetProperty("collider").GetString() == "True");
+        JsonElement home = all.EnumerateArray().Single(e => e.GetProperty("name").GetString() == "Panel_GameHome(Clone)");
+        JsonElement[] songs = Child(Child(home, "ChooseMusic"), "Content").GetProperty("child").EnumerateArray().ToArray();
+        Assert.Equal(new[] { "Dip", "Spark" }, songs.Select(i => Child(i, "Name").GetProperty("text").GetString()));
+        Assert.All(songs, i => Assert.Equal("UnityWhite", Child(i, "BG").GetProperty("image").GetString()));
 
-        Assert.Equal("Target", JsonDocument.Parse(Ask("getHandlerHit")).RootElement.GetProperty("name").GetString());
+        HVRDevice.Left.Rotation = Quaternion.Euler(0, 180, 0);
+        Host.Step();
+        Assert.Equal("MissWall", JsonDocument.Parse(Ask("getHandlerHit HVRLeftController")).RootElement.GetProperty("name").GetString());
         Assert.Equal("{\"error\":\"handler not found\"}", Ask("getHandlerHit Nobody"));
-        Assert.Equal("{\"error\":\"object not hit\"}", Ask("getHandlerHit LeftController"));
+        Assert.Equal("{\"error\":\"object not hit\"}", Ask("getHandlerHit HVRRightController"));
     }
 
     [Fact]

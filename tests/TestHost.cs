@@ -35,14 +35,21 @@ static class TestHost
         HVRCamCore.UseSkyBox(false);
     }
 
-    /// <summary>A fresh start of the game: the main scene built by the example's own scene code.</summary>
-    public static void StartGame()
+    /// <summary>
+    /// A fresh start of the game: the main scene built by the example's own scene code; before,
+    /// if given, sets the host (system properties ...) once the reset is done.
+    /// </summary>
+    public static void StartGame(Action before = null)
     {
         Reset();
         PlayerPrefs.DeleteAll();
         for (int i = 0; i < s_ParameterFields.Length; i++)
         {
             s_ParameterFields[i].SetValue(null, s_ParameterValues[i]);
+        }
+        if (before != null)
+        {
+            before();
         }
         Host.BuildScene(MainScene.Build);
         Host.Step();

@@ -40,6 +40,7 @@ namespace UnityEngine
         Color32[] m_Pixels;
         Color32 m_Fill;
         Sprite m_Sprite;
+        static Texture2D s_White;
 
         /// <summary>A new texture's content is undefined in Unity; here it starts transparent black.</summary>
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
@@ -48,6 +49,21 @@ namespace UnityEngine
             m_Height = height;
             m_Format = textureFormat;
             m_Fill = Stored(new Color(0f, 0f, 0f, 0f));
+        }
+
+        /// <summary>Unity's small all-white texture, "UnityWhite", the same one each time.</summary>
+        public static Texture2D whiteTexture
+        {
+            get
+            {
+                if (s_White == null)
+                {
+                    s_White = new Texture2D(4, 4, TextureFormat.RGBA32, false);
+                    s_White.name = "UnityWhite";
+                    s_White.m_Fill = new Color32(255, 255, 255, 255);
+                }
+                return s_White;
+            }
         }
 
         bool HasAlpha

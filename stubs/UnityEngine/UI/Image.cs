@@ -12,10 +12,10 @@ namespace UnityEngine.UI
             set { m_Sprite = value; }
         }
 
-        /// <summary>The sprite's texture, or null without a sprite.</summary>
+        /// <summary>The sprite's texture, or Unity's white texture without a sprite.</summary>
         public Texture mainTexture
         {
-            get { return m_Sprite == null ? null : m_Sprite.texture; }
+            get { return m_Sprite == null ? Texture2D.whiteTexture : m_Sprite.texture; }
         }
     }
 }
