@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Threading.Tasks;
 using HVRCORE;
 using UnityEngine;
 
@@ -23,6 +24,14 @@ public static class Program
                 string[] kv = args[++i].Split('=', 2);
                 Host.SetSystemProperty(kv[0], kv.Length > 1 ? kv[1] : "");
             }
+            else if (args[i] == "--glasses")
+            {
+                HVRDevice.SensorContainer = 0;
+            }
+            else if (args[i] == "--no-vr-mode")
+            {
+                Host.VRMode = false;
+            }
         }
         Host.BuildScene(MainScene.Build);
         Host.Step();
@@ -44,6 +53,11 @@ public static class Program
                 Console.WriteLine(error);
             }
         }
+        if (Host.QuitRequested)
+        {
+            Run("screen");
+            Console.WriteLine("the game quit");
+        }
         Host.Step();
         return 0;
     }
@@ -51,6 +65,12 @@ public static class Program
     static float F(string s)
     {
         return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>The controller of that hand, or null when the word is neither left nor right.</summary>
+    static DeviceController Hand(string name)
+    {
+        return name == "left" ? HVRDevice.Left : name == "right" ? HVRDevice.Right : null;
     }
 
     /// <summary>Runs one command; gives a message when the line is not understood.</summary>
@@ -80,34 +100,57 @@ public static class Program
                 Console.WriteLine("--");
                 return null;
             case "pose":
+                DeviceController hand = Hand(w[1]);
+                if (hand == null && w[1] != "head")
+                {
+                    return "no hand named " + w[1] + " (left, right or head)";
+                }
                 Vector3 position = new Vector3(F(w[2]), F(w[3]), F(w[4]));
                 Quaternion rotation = w.Length > 7 ? Quaternion.Euler(F(w[5]), F(w[6]), F(w[7])) : Quaternion.identity;
-                if (w[1] == "head")
+                if (hand == null)
                 {
                     HVRDevice.HelmetPosition = position;
                     HVRDevice.HelmetRotation = rotation;
                 }
                 else
                 {
-                    DeviceController hand = w[1] == "left" ? HVRDevice.Left : HVRDevice.Right;
                     hand.Position = position;
                     hand.Rotation = rotation;
                 }
                 Host.Step();
                 return null;
             case "button":
-                DeviceController c = w[1] == "left" ? HVRDevice.Left : HVRDevice.Right;
-                ButtonType button = (ButtonType)Enum.Parse(typeof(ButtonType), w[2]);
-                if (w[3] == "down" || w[3] == "up")
+                DeviceController c = Hand(w[1]);
+                if (c == null)
                 {
-                    c.SetPressed(button, w[3] == "down");
+                    return "no hand named " + w[1] + " (left or right)";
                 }
-                else
+                // Buttons joined by + change in the same frame (back plus trigger ...).
+                ButtonType[] buttons = Array.ConvertAll(w[2].Split('+'), b => (ButtonType)Enum.Parse(typeof(ButtonType), b));
+                foreach (ButtonType button in buttons)
                 {
-                    c.SetTouching(button, w[3] == "touch");
+                    if (w[3] == "down" || w[3] == "up")
+                    {
+                        c.SetPressed(button, w[3] == "down");
+                    }
+                    else
+                    {
+                        c.SetTouching(button, w[3] == "touch");
+                    }
                 }
                 Host.Step();
                 return null;
+            case "disconnect":
+                HVRDevice.Disconnect();
+                return null;
+            case "dfx":
+                string ask = string.Join(" ", w, 1, w.Length - 1);
+                Task<string> answer = Task.Run(() => Host.AskDfx(ask));
+                while (!answer.Wait(1) && !Host.QuitRequested)
+                {
+                    Host.Step();
+                }
+                return answer.IsCompleted ? answer.Result ?? "DFX is off (--prop hvr.unity.prop=4)" : null;
         }
         if (Enum.TryParse(w[0], out key))
         {
