@@ -27,6 +27,7 @@ public class RigTests
     public void AndroidRigRendersEachEyeIntoItsTextureAndSubmitsIt()
     {
         HVRDevice.HelmetRotation = Quaternion.Euler(0, 30, 0);
+        HVRDevice.HelmetPosition = new Vector3(0.1f, 1.5f, -0.2f);
         GameObject rig = TestHost.BuildRig();
         Host.Step(12);
 
@@ -37,12 +38,23 @@ public class RigTests
         Assert.Contains(HVRDevice.Calls, c => c.Name == "HVR_SetEyeParms" && (int)c.Args[0] == 1080 && (int)c.Args[1] == 1080);
         Assert.Single(HVRDevice.Messages(Msg.InitRenderThread));
 
+        // The eyes sit half the eye distance either side of the head and look where it looks.
+        Camera right = Eye(rig, "Right Camera");
+        Vector3 head = HVRDevice.HelmetPosition, half = HVRDevice.HelmetRotation * new Vector3(0.03f, 0, 0);
+        Assert.True(Vector3.Distance(head - half, left.transform.position) < 1e-4f);
+        Assert.True(Vector3.Distance(head + half, right.transform.position) < 1e-4f);
+        Vector3 ahead = head + HVRDevice.HelmetRotation * new Vector3(0, 0, 2);
+        Vector3 seenLeft = left.WorldToScreenPoint(ahead), seenRight = right.WorldToScreenPoint(ahead);
+        Assert.Equal(540f, seenLeft.y, 2);
+        Assert.Equal(540f, seenRight.y, 2);
+        Assert.True(seenLeft.x > 540 && seenRight.x < 540);
+
         HVRDevice.Calls.Clear();
         Host.Step();
         var sent = HVRDevice.Messages(Msg.LeftEyeEndFrame, Msg.RightEyeEndFrame, Msg.TimeWarp);
         Assert.Equal(new[] { Msg.LeftEyeEndFrame, Msg.RightEyeEndFrame, Msg.TimeWarp }, sent.Select(c => (Msg)c.Args[0]));
         Assert.Equal((int)left.targetTexture.GetNativeTexturePtr(), (int)sent[0].Args[1]);
-        Assert.Equal((int)Eye(rig, "Right Camera").targetTexture.GetNativeTexturePtr(), (int)sent[1].Args[1]);
+        Assert.Equal((int)right.targetTexture.GetNativeTexturePtr(), (int)sent[1].Args[1]);
         Assert.True(left.targetTexture.m_RenderCount > 0);
     }
 
