@@ -201,16 +201,18 @@ public class GamePartsTests
     {
         LineRenderer line = null;
         Transform target = null;
+        EvePoint eve = null;
         Host.BuildScene(() =>
         {
             GameObject box = new GameObject("Box");
             box.AddComponent<MeshRenderer>();
             box.transform.localScale = new Vector3(2, 1, 1);
-            EvePoint eve = box.AddComponent<EvePoint>();
+            eve = box.AddComponent<EvePoint>();
             line = eve.line = new GameObject("Line").AddComponent<LineRenderer>();
             target = eve.tra = new GameObject("Cup").transform;
+            target.localScale = new Vector3(2, 2, 2);
             target.gameObject.AddComponent<MeshRenderer>();
-            new GameObject("Base").transform.SetParent(target);
+            new GameObject("Base").transform.SetParent(target, false);
             eve.prefab = new GameObject("Marker");
         });
         Host.Hold(KeyCode.Mouse0, true);
@@ -225,6 +227,13 @@ public class GamePartsTests
         Host.Press(KeyCode.A);
         Assert.Equal(6, target.childCount);
         Assert.Equal(9, target.GetChild(0).childCount);
+        // The markers stand on the grid across the scaled bounds, not scaled again.
+        Assert.Equal(0.8f, target.GetChild(1).position.y, 3);
+        Assert.Equal(2 / 3f, target.GetChild(0).GetChild(0).position.x, 3);
+        eve.parhorizontal = 1;
+        eve.parVerticalNum = 2;
+        typeof(EvePoint).GetMethod("creatChild", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(eve, null);
+        Assert.Equal(new[] { 0.5f, -0.5f }, new[] { eve.transform.GetChild(0).position.x, eve.transform.GetChild(1).position.x });
     }
 
     [Fact]

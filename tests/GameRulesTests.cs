@@ -196,6 +196,10 @@ public class GameRulesTests
         Assert.Equal("5", spawned.name);
         Assert.Equal(new Vector3(1, 2, 30), spawned.transform.position);
         Assert.Equal(1, spawned.GetComponent<FoucesSpeed>().OrientationID);
+        // A type 9 module spawns nothing.
+        ParameterData.modules.Add(new Module { ModuleId = 6, ModuleType = 9, Orientation = 1 });
+        reader.CreatModelsPos(6, 0);
+        Assert.Single(reader.AllBoard);
     }
 
     [Theory]

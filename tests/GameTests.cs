@@ -296,15 +296,20 @@ public class GameTests
         Assert.Equal(0f, Time.timeScale);
         Assert.False(Music().isPlaying);
         float at = Music().time;
+        ParameterData.moveSpeed = 1.5f;
         Host.Click("Continue");
-        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1.5f, Time.timeScale);
         Host.Run(1f);
         Assert.True(Music().time > at + 0.9f);
         Host.Press(KeyCode.T);
         Host.Press(KeyCode.Y);
         Host.Step();
+        Assert.Equal(1.5f, Time.timeScale);
+        ParameterData.moveSpeed = 1;
         Assert.False(ParameterData.Gameover);
         Assert.True(BGSwordManager.Instance.RNowHandesword.activeSelf);
+        // A scene with no stage: Home still stops the music and ends the round.
+        StageMusic.Instance = null;
         Host.Press(KeyCode.T);
         Host.Click("Home");
         Host.Step(2);
@@ -334,10 +339,8 @@ public class GameTests
         Assert.NotNull(Object.FindObjectOfType<GameMainControl>());
         List<(int row, int lane, int module, float at)> notes = new List<(int row, int lane, int module, float at)>();
         Spawned(notes, 2f, board);
-        // The second U's round starts its rows a frame after the first's: row 0 twice, then one
-        // chain reads the rows in order.
-        List<(int row, int lane, int module)> rows = Beatmap("100100_DIP/DIP2.json");
-        Assert.Equal(rows.Where(n => n.row == 0).Concat(rows).Take(notes.Count), notes.Select(n => (n.row, n.lane, n.module)));
+        // The second U drops the first one's wait: one chain reads the rows once, in order.
+        Assert.Equal(Beatmap("100100_DIP/DIP2.json").Take(notes.Count), notes.Select(n => (n.row, n.lane, n.module)));
         Assert.True(notes.Count > 10);
         HVRDevice.Right.SetPressed(ButtonType.ButtonTrigger, true);
         Host.Step();
@@ -366,6 +369,8 @@ public class GameTests
         Host.Run(0.25f);
         Assert.Equal(new[] { "Spark -100% COMPLETE", "0", "Again", "Home", "Quit" }, Shown());
         Assert.Equal(1, Object.FindObjectOfType<ScroeRaningControl>().listxing.Count(s => s.activeSelf));
+        Host.Run(Music().clip.length + 0.5f);
+        Assert.True(Music().isPlaying);
         Host.Press(KeyCode.K);
         Assert.Equal(GamePanState.Playing, GameMusicWork.Instance.gState);
         Assert.Equal("Spark", Music().clip.name);

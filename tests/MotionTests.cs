@@ -112,7 +112,7 @@ public class MotionTests
         Host.Step();
         Assert.Equal(0.5f, zero.transform.position.y, 1);
         Host.Run(5f);
-        Assert.Equal(-1f, zero.transform.position.y, 1);
+        Assert.Equal(-0.5f, zero.transform.position.y, 1);
         Host.Run(5f);
         Assert.Equal(0.5f, zero.transform.position.y, 1);
 
@@ -122,7 +122,7 @@ public class MotionTests
         Host.Step();
         Assert.Equal(-0.5f, two.transform.position.y, 1);
         Host.Run(5f);
-        Assert.Equal(1f, two.transform.position.y, 1);
+        Assert.Equal(0.5f, two.transform.position.y, 1);
     }
 
     [Fact]

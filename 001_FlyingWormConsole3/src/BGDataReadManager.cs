@@ -56,8 +56,7 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
     }
 
     /// <summary>
-    /// Blocks until the request is done; returns null only if an error is already set straight
-    /// after sending, so a later failure returns whatever text came back.
+    /// Blocks until the request is done, failed or not; returns null if it failed.
     /// </summary>
     public static string GetTextForStreamingAssets(string path)
     {
@@ -68,13 +67,13 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
         Debug.Log("SendRequest");
         if (www.error == null)
         {
-            // Spins on the main thread with no timeout and no yield.
-            while (!www.downloadHandler.isDone)
+            // Spins on the main thread with no yield until the request ends, failed or not.
+            while (!www.isDone)
             {
 
             }
             Debug.Log(www.downloadHandler.text);
-            return www.downloadHandler.text;
+            return www.error == null ? www.downloadHandler.text : null;
         }
         else
         {
@@ -238,7 +237,11 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
         {
             mdTran = null;
         }
-        // If mdTran is still null here, CreatBuildModle throws.
+        // A type 9 module, or an orientation with no prefab, spawns nothing.
+        if (mdTran == null)
+        {
+            return;
+        }
         mdTran = CreatBuildModle(mdTran, position);
         mdTran.name = ModuleId.ToString();
         if (mdTran != null)

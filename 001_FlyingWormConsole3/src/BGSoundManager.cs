@@ -140,9 +140,10 @@ public class BGSoundManager : Singleton<BGSoundManager>
         {
             m_bgSound.Stop();
             m_bgSound.clip = null;
-            // Unlike StopBGM, this does not check StageMusic.Instance for null before calling
-            // Reset.
-            StageMusic.Instance.Reset();
+            if (StageMusic.Instance != null)
+            {
+                StageMusic.Instance.Reset();
+            }
         }
 
     }
@@ -174,7 +175,7 @@ public class BGSoundManager : Singleton<BGSoundManager>
         if (m_allBGMDic.ContainsKey(bType) && m_bgSound.clip != m_allBGMDic[bType])
         {
             m_bgSound.clip = m_allBGMDic[bType];
-            m_bgSound.loop = !isLoop;
+            m_bgSound.loop = isLoop;
             // Pitch follows ParameterData.moveSpeed, the same value Time.timeScale is set to, so
             // music and gameplay speed stay in step.
             m_bgSound.pitch = ParameterData.moveSpeed;

@@ -46,7 +46,7 @@ public class EvePoint : MonoBehaviour
         for (int i = 0; i < testPoint.Count; i++)
         {
             Transform pre = Instantiate(prefab, transform).transform;
-            pre.localPosition = testPoint[i];
+            pre.localPosition = transform.InverseTransformVector(testPoint[i]);
         }
 
         transform.eulerAngles = originRot;
@@ -78,7 +78,7 @@ public class EvePoint : MonoBehaviour
             for (int i = 0; i < testPoint.Count; i++)
             {
                 Transform pre = Instantiate(prefab, tra).transform;
-                pre.localPosition = testPoint[i];
+                pre.localPosition = tra.InverseTransformVector(testPoint[i]);
             }
             //底盘点个数
             Vector3 BoundsSize = new Vector3(tra.GetComponent<Renderer>().bounds.size.x, tra.GetComponent<Renderer>().bounds.size.y / 5, tra.GetComponent<Renderer>().bounds.size.z);
@@ -91,7 +91,7 @@ public class EvePoint : MonoBehaviour
                 for (int i = 0; i < testPoint.Count; i++)
                 {
                     Transform pre = Instantiate(prefab, tra.GetChild(j)).transform;
-                    pre.localPosition = testPoint[i];
+                    pre.localPosition = tra.GetChild(j).InverseTransformVector(testPoint[i]);
                 }
             }
         }

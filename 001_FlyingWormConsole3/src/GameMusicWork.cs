@@ -109,6 +109,7 @@ public class GameMusicWork : Singleton<GameMusicWork>
             DownTimeone = ParameterData.BgMlongTime;
             Singleton<BGUIManager>.Instance.OpenToPanel(PanelType.Panel_GameMain);
             // Targets start appearing only after ParameterData.DelayTime, counted in scaled time.
+            StopCoroutine("startDalayTime");
             StartCoroutine("startDalayTime");
             ParameterData.Gameover = false;
             ParameterData.curScore = 0;

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Pause panel. Time.timeScale = 0 stops timed game logic until Continue or Return sets it back to
-/// 1.
+/// Pause panel. Time.timeScale = 0 stops timed game logic until Continue sets it back to
+/// ParameterData.moveSpeed, or Return to 1.
 /// </summary>
 public class GameStopControl : UIPanelItem {
     //当前得分
@@ -37,7 +37,7 @@ public class GameStopControl : UIPanelItem {
     public void ContunieGame()
     {
         Singleton<BGSoundManager>.Instance.ContiueBg();
-        Time.timeScale = 1;
+        Time.timeScale = ParameterData.moveSpeed;
         Singleton<BGUIManager>.Instance.OpenToPanel(PanelType.Panel_GameMain);
         ParameterData.Gameover = false;
     }

@@ -40,7 +40,7 @@ public class PingPongMove : MonoBehaviour
         {
             case 0:
                 iTween.MoveTo(gameObject, iTween.Hash
-                    ("time", time, "position", original -= 2 * transform.up * Value, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
+                    ("time", time, "position", original -= transform.up * Value, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
                 break;
             // The compound assignments change original, so LoopMove's target builds on it. With
             // Value 0.5: first go to -0.5 in half the time, then ping-pong toward +0.5.
@@ -50,7 +50,7 @@ public class PingPongMove : MonoBehaviour
                 break;
             case 2:
                 iTween.MoveTo(gameObject, iTween.Hash
-                   ("time", time, "position", original += 2 * transform.up * Value, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
+                   ("time", time, "position", original += transform.up * Value, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
                 break;
         }
     }

@@ -13,7 +13,7 @@ public class TEST : MonoBehaviour
 
     void Start()
     {
-        // The controller is looked up once here. Update calls m_Controller directly every frame.
+        // The controller is looked up once here. Without it, Update skips the controller's buttons.
         IControllerHandle handle = HvrApi.GetControllerHandle();
         //只会获取一次控制器
         if (handle != null && m_Controller == null)
@@ -46,12 +46,13 @@ public class TEST : MonoBehaviour
             Time.timeScale = 0;
         }
 
-        // Y resumes the game: music continues, timeScale goes back to 1 and the round plays on.
+        // Y resumes the game: music continues, timeScale goes back to ParameterData.moveSpeed and
+        // the round plays on.
         if (Input.GetKeyDown(KeyCode.Y))
         {
             print("HHHHHHH");
             Singleton<BGSoundManager>.Instance.ContiueBg();
-            Time.timeScale = 1;
+            Time.timeScale = ParameterData.moveSpeed;
             Singleton<BGUIManager>.Instance.OpenToPanel(PanelType.Panel_GameMain);
             ParameterData.Gameover = false;
         }
@@ -67,6 +68,11 @@ public class TEST : MonoBehaviour
             Singleton<BGDataReadManager>.Instance.StopCoroutine("CraetModels");
             Singleton<BGDataReadManager>.Instance.DeleteBoard();
             Singleton<GameMusicWork>.Instance.StarGame();
+        }
+
+        if (m_Controller == null)
+        {
+            return;
         }
 
         if (m_Controller.IsButtonPressed(ButtonType.BOTTOMBTN))

@@ -124,6 +124,12 @@ namespace UnityEngine
             return worldToLocalMatrix.MultiplyPoint3x4(p);
         }
 
+        public Vector3 InverseTransformVector(Vector3 v)
+        {
+            Matrix4x4 m = worldToLocalMatrix;
+            return m.MultiplyPoint3x4(v) - m.MultiplyPoint3x4(Vector3.zero);
+        }
+
         public Vector3 TransformDirection(Vector3 d)
         {
             return rotation * d;

@@ -57,6 +57,12 @@ namespace UnityEngine.Networking
             get { return m_Error; }
         }
 
+        /// <summary>True once the request has ended, failed or not.</summary>
+        public bool isDone
+        {
+            get { return m_Download.m_Done; }
+        }
+
         public DownloadHandler downloadHandler
         {
             get { return m_Download; }
