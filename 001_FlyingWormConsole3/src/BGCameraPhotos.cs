@@ -21,6 +21,7 @@ public class BGCameraPhotos :Singleton<BGCameraPhotos>
 
         // The capture is always 1920 by 1080, whatever the screen size.
         Texture2D tex1 = CaptureCamera(camera1, new Rect(0, 0, 1920, 1080));   
+        Destroy(tex1);
  
     }
 

@@ -18,7 +18,7 @@ public class BGDataManager : Singleton<BGDataManager>
     {
         if (File.Exists(Application.dataPath + saveStr))
         {
-            JsonReader reader = new JsonReader(new System.IO.StreamReader(Application.dataPath + saveStr));
+            JsonReader reader = new JsonReader(File.ReadAllText(Application.dataPath + saveStr));
             m_gameData = JsonMapper.ToObject<List<GameData>>(reader);
             ParameterData.gamescores = m_gameData;
             if (m_gameData.Count > 0)

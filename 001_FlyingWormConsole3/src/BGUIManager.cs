@@ -66,9 +66,8 @@ public class BGUIManager : Singleton<BGUIManager>
     /// <param name="pan"></param>
     public void JumpToPanel(PanelType pan)
     {
-        // The prefab component is compared with the instance component, and these are different
-        // objects, so the same panel type is recreated rather than skipped.
-        if (m_allUIMDic.ContainsKey(pan) && (uIPanelItem == null || m_allUIMDic[pan] != uIPanelItem.GetComponent<UIPanelItem>()))
+        // The panel's script type tells the panels apart, so the panel already shown is kept.
+        if (m_allUIMDic.ContainsKey(pan) && (uIPanelItem == null || m_allUIMDic[pan].GetType() != uIPanelItem.GetComponent<UIPanelItem>().GetType()))
         {
             if (uIPanelItem != null)
             {

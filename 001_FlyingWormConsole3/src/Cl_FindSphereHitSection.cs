@@ -68,7 +68,7 @@ public class Cl_FindSphereHitSection
         // 1 2 3 =>  5 6 7
         if(hitSectorNumber==0)
         {
-            return 8;
+            return partition;
         }
         return hitSectorNumber;
     }

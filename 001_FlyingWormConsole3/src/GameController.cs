@@ -31,16 +31,15 @@ public class GameController : MonoBehaviour
     private void ReadData()
     {
         Shuju.text += "数据+Awake读取";
-        // Reads from the StreamingAssets folder under dataPath, and the readers are never
-        // disposed.
-        JsonReader reader = new JsonReader(new StreamReader(Application.dataPath+ "/StreamingAssets/Module.json"));
+        // Reads from the StreamingAssets folder under dataPath.
+        JsonReader reader = new JsonReader(File.ReadAllText(Application.dataPath+ "/StreamingAssets/Module.json"));
         print(reader.ToString());
 
         // ParameterData.modules and rhythms are replaced with new lists, and every reader of them
         // sees the change.
         ParameterData.modules = JsonMapper.ToObject<List<Module>>(reader);
 
-        JsonReader reader2 = new JsonReader(new StreamReader(Application.dataPath + "/StreamingAssets/Rhythm.json"));
+        JsonReader reader2 = new JsonReader(File.ReadAllText(Application.dataPath + "/StreamingAssets/Rhythm.json"));
         print(reader2.ToString());
 
         ParameterData.rhythms = JsonMapper.ToObject<List<Rhythm>>(reader2);

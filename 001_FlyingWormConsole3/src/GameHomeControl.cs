@@ -98,12 +98,9 @@ public class GameHomeControl : UIPanelItem
         ChooseMusic.SetActive(false);
         ChooseSword.SetActive(false);
     }
-    /// <summary>
-    /// Tioshil is left as it is here and in ChangeCHooseSword; only the other four panels are
-    /// switched.
-    /// </summary>
     public void ChangeCHooseHome()
     {
+        Tioshil.SetActive(false);
         Warings.SetActive(false);
         NotesBoo.SetActive(false);
         ChooseMusic.SetActive(true);
@@ -112,6 +109,7 @@ public class GameHomeControl : UIPanelItem
 
     public void ChangeCHooseSword()
     {
+        Tioshil.SetActive(false);
         Warings.SetActive(false);
         NotesBoo.SetActive(false);
         ChooseMusic.SetActive(false);

@@ -45,7 +45,7 @@ public class HVR6DOFControllerAnimator : MonoBehaviour
     #region 控制器数据
     private float fTriggerData;
     private float fGripData;
-    private List<string> listStickDir;
+    private List<string> listStickDir = new List<string>();
     private List<string> listThumbTouch;
     private Dictionary<string, ThumbStatus> dicThumbTouch_Statu;
 
@@ -453,7 +453,7 @@ public class HVR6DOFControllerAnimator : MonoBehaviour
                 if (thumbTouchStatu == ThumbStatus.BY)
                 {
                     isThumbTouch = false;
-                    thumbTouchStatu = ThumbStatus.BY;
+                    thumbTouchStatu = ThumbStatus.NONE;
                     HandlerAnimationCtrl(strBYTouch, fZERO);
                 }
             }

@@ -32,10 +32,10 @@ public class ReadDataParam : MonoBehaviour
 
     public void ReadJasonData()
     {
-       // Throws if the file is missing, because StreamReader is opened straight on the path with
-       // no check.
+       // Throws if the file is missing, because the file is read straight from the path with no
+       // check.
        List<Module> modules = JsonMapper.ToObject<List<Module>>
-         (new JsonReader(new System.IO.StreamReader
+         (new JsonReader(System.IO.File.ReadAllText
          (Application.dataPath + Rendbao   +"/"+"Module.json")));
 
         ParameterData.modules = modules;
@@ -43,7 +43,7 @@ public class ReadDataParam : MonoBehaviour
         for (int i = 0; i < modules.Count; i++)
         {
         }
-         List<Rhythm> rhythms = JsonMapper.ToObject<List<Rhythm>>(new JsonReader(new System.IO.StreamReader(Application.dataPath + Rendbao +"/Rhythm.json")));
+         List<Rhythm> rhythms = JsonMapper.ToObject<List<Rhythm>>(new JsonReader(System.IO.File.ReadAllText(Application.dataPath + Rendbao +"/Rhythm.json")));
         ParameterData.rhythms = rhythms;
     }
 

@@ -20,6 +20,7 @@ public class ReadLitJson : MonoBehaviour
         print(reader.ToString());
         // The JSON root must be an array of Module objects for this mapping.
         List<Module> marry = JsonMapper.ToObject<List<Module>>(reader);
+        sr.Close();
         ParameterData.modules = marry;
         for (int i = 0; i < marry.Count; i++)
         {
@@ -30,6 +31,7 @@ public class ReadLitJson : MonoBehaviour
         JsonReader reader1 = new JsonReader(sr1);
         print(reader1.ToString());
         ParameterData.rhythms = JsonMapper.ToObject<List<Rhythm>>(reader1);
+        sr1.Close();
 
     }
 
