@@ -71,6 +71,15 @@ public class SdkTests
         HVRDevice.Left.SetPressed(ButtonType.ButtonTrigger, true);
         Host.Step();
         Assert.DoesNotContain("Version: v3.0.0.30", Host.ScreenText());
+
+        // Only the left controller connected: the overlay shows it.
+        TestHost.Reset();
+        Host.SetSystemProperty("hvr.unity.prop", "2");
+        HVRDevice.Right.Available = false;
+        HVRDevice.Left.Rotation = Quaternion.Euler(0, 45, 0);
+        TestHost.BuildRig();
+        Host.Step(15);
+        Assert.Contains("Controller: 45.0°", Host.ScreenText());
     }
 
     static string Ask(string key)

@@ -38,10 +38,10 @@ public class HVRPerformanceCore : MonoBehaviour {
     private UnityEngine.UI.Text thermalLevel;
 
     void Start() {
-        // Takes the second valid index, so at least two valid controller indices must exist here
-        // or this line throws.
+        // Takes the last valid index: the second one when both controllers are connected, the
+        // only one when a single controller is.
         int[] c_indices = HvrApi.GetControllerHandle().GetValidIndices();
-        mController = HvrApi.GetControllerHandle().GetControllerByIndex(c_indices[1]);
+        mController = HvrApi.GetControllerHandle().GetControllerByIndex(c_indices[c_indices.Length - 1]);
         mHelmet = HvrApi.GetHelmetHandle();
         mrenderHandle = HvrApi.GetRenderHandle();
         myCamera = HVRLayoutCore.m_CamCtrObj.gameObject;

@@ -756,9 +756,9 @@ namespace HVRCORE
             if (mController == null)
             {
                 int[] validIndices = HvrApi.GetControllerHandle().GetValidIndices();
-                // Uses the second valid controller index, which assumes at least two valid
-                // indices.
-                mController = HvrApi.GetControllerHandle().GetControllerByIndex(validIndices[1]);
+                // Uses the last valid controller index: the second one when both controllers are
+                // connected, the only one when a single controller is.
+                mController = HvrApi.GetControllerHandle().GetControllerByIndex(validIndices[validIndices.Length - 1]);
             }
             else if (mController.IsAvailable() && mController.IsButtonDown(ButtonType.ButtonBack) && mController.IsButtonDown(ButtonType.ButtonTrigger))
             {
