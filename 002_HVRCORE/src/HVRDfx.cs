@@ -91,8 +91,8 @@ public class HVRDfx : MonoBehaviour {
     /// </summary>
     private static string allString = null;
     private static string hitString = null;
-    private static bool getAll = false;
-    private static bool getHit = false;
+    private static volatile bool getAll = false;
+    private static volatile bool getHit = false;
     private static VRUnityListener _listenerInstance = null;
 
     void Start() {
