@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json;
@@ -106,8 +107,16 @@ public class SdkTests
         Host.Press(KeyCode.N);
         Host.Step();
 
-        JsonElement all = JsonDocument.Parse(Ask("getAllGameObjects")).RootElement.GetProperty("GameObjects");
+        GameObject sign = new GameObject("Sign \"A\" [1]");
+        sign.transform.SetParent(GameObject.Find("HVRCamera").transform, false);
+        sign.transform.localPosition = new Vector3(1500, 0, 0);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        string json;
+        try { json = Ask("getAllGameObjects"); } finally { CultureInfo.CurrentCulture = culture; }
+        JsonElement all = JsonDocument.Parse(json).RootElement.GetProperty("GameObjects");
         JsonElement rig = all.EnumerateArray().Single(e => e.GetProperty("name").GetString() == "HVRCamera");
+        Assert.Equal("(1500.000,1.200,0.000)", Child(rig, "Sign \"A\" [1]").GetProperty("position").GetString());
         Assert.Equal(new[] { "Center Camera", "Left Camera", "Right Camera" }, rig.GetProperty("child").EnumerateArray().Select(e => e.GetProperty("name").GetString()).Take(3));
         Assert.False(rig.GetProperty("child")[1].TryGetProperty("child", out _));
         Assert.Contains(all.EnumerateArray(), e => e.GetProperty("name").GetString() == "MissWall" && e.GetProperty("collider").GetString() == "True");

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 [Serializable]
@@ -239,10 +241,11 @@ public class HVRDfx : MonoBehaviour {
                     s.GameObjects.Add(g);
             }
 
-            // JsonUtility writes child as a quoted string. These replacements strip the quotes
-            // around the embedded array, unescape its inner quotes and drop empty child fields.
-            return JsonUtility.ToJson(s).Replace("\"[", "[").Replace("]\"", "]").
-                                Replace("\\\"", "\"").Replace(",\"child\":\"\"", "");
+            // JsonUtility writes child as a quoted string. This replacement puts back the array
+            // each child string holds, undoing only that string's escapes, and drops empty child
+            // fields; quotes and brackets in names and texts stay as JsonUtility escaped them.
+            return Regex.Replace(JsonUtility.ToJson(s), ",\"child\":\"((?:[^\"\\\\]|\\\\.)*)\"",
+                                m => m.Groups[1].Length == 0 ? "" : ",\"child\":" + Regex.Replace(m.Groups[1].Value, @"\\(.)", "$1"));
         } catch (System.Exception e) {
             HVRCORE.HVRLogCore.LOGE(TAG, e.Message);
             HVRCORE.HVRLogCore.LOGE(TAG, e.StackTrace);
@@ -321,8 +324,8 @@ public class HVRDfx : MonoBehaviour {
         obj.child = "[";
 
         foreach (ItemInfo entry in items) {
-            obj.child += JsonUtility.ToJson(entry).Replace("\"[", "[").Replace("]\"", "]").
-                                Replace("\\\"", "\"").Replace(",\"child\":\"\"", "");
+            obj.child += Regex.Replace(JsonUtility.ToJson(entry), ",\"child\":\"((?:[^\"\\\\]|\\\\.)*)\"",
+                                m => m.Groups[1].Length == 0 ? "" : ",\"child\":" + Regex.Replace(m.Groups[1].Value, @"\\(.)", "$1"));
 
             if (items.IndexOf(entry) != (items.Count() - 1)) {
                 obj.child += ",";
@@ -377,11 +380,10 @@ public class HVRDfx : MonoBehaviour {
 
         itemInfo.position = vector2String(targetPos);
         Quaternion q = go.gameObject.transform.rotation;
-        // Stored in x,y,z,w order, while the rotation field below uses vector2String, which writes
-        // w first.
-        itemInfo.quaternion = "(" + q.x + "," + q.y + "," + q.z + "," + q.w + ")";
+        // Stored in x,y,z,w order; the rotation field below holds the Euler angles.
+        itemInfo.quaternion = string.Format(CultureInfo.InvariantCulture, "({0},{1},{2},{3})", q.x, q.y, q.z, q.w);
         itemInfo.screenPos = vector2String(world2ScreenPos(targetPos));
-        itemInfo.rotation = vector2String(go.rotation);
+        itemInfo.rotation = vector2String(go.eulerAngles);
         itemInfo.visible = go.gameObject.activeInHierarchy.ToString();
         itemInfo.collider = hasCollider(go.gameObject).ToString();
         return itemInfo;
@@ -407,19 +409,19 @@ public class HVRDfx : MonoBehaviour {
     }
 
     internal static string vector2String(Vector2 vec) {
-        // N3 uses group separators, so values of 1000 or more contain a comma inside the
-        // parentheses.
-        string str = string.Format("({0:N3},{1:N3})", vec.x, vec.y);
+        // F3 with the invariant culture: no group separators and a point for decimals, so the
+        // only commas inside the parentheses are those between the values.
+        string str = string.Format(CultureInfo.InvariantCulture, "({0:F3},{1:F3})", vec.x, vec.y);
         return str;
     }
 
     internal static string vector2String(Vector3 vec) {
-        string str = string.Format("({0:N3},{1:N3},{2:N3})", vec.x, vec.y, vec.z);
+        string str = string.Format(CultureInfo.InvariantCulture, "({0:F3},{1:F3},{2:F3})", vec.x, vec.y, vec.z);
         return str;
     }
 
     internal static string vector2String(Quaternion qua) {
-        string str = string.Format("({0:N3},{1:N3},{2:N3},{3:N3})", qua.w, qua.x, qua.y, qua.z);
+        string str = string.Format(CultureInfo.InvariantCulture, "({0:F3},{1:F3},{2:F3},{3:F3})", qua.w, qua.x, qua.y, qua.z);
         return str;
     }
 
