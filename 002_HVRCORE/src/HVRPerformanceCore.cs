@@ -119,6 +119,7 @@ public class HVRPerformanceCore : MonoBehaviour {
 
         Process proc = System.Diagnostics.Process.GetCurrentProcess();
         long usedMemory = proc.PrivateMemorySize64;
+        proc.Dispose();
 
         // Private bytes shown in MB, for example 314572800 / 1048576 = 300.0.
         processMemory.text = "Process Memory: " + (usedMemory / Mb).ToString("f1") + " MB";
@@ -201,9 +202,9 @@ public class HVRPerformanceCore : MonoBehaviour {
 
     private void getCPUfreq(UnityEngine.UI.Text cpuFreq) {
         try {
-            string f = System.IO.File.ReadAllText("sys/devices/system/cpu/cpu0/cpufreq/scaling_cur_freq");
+            string f = System.IO.File.ReadAllText("/sys/devices/system/cpu/cpu0/cpufreq/scaling_cur_freq");
             f = f.Trim();
-            cpuFreq.text = "CPU Freq: " + (float.Parse(f) / 1024.0f).ToString("f0") + " MHz";
+            cpuFreq.text = "CPU Freq: " + (float.Parse(f) / 1000.0f).ToString("f0") + " MHz";
         } catch (Exception) {
             cpuFreq.text = "CPU Freqq: 0 MHz";
         }

@@ -604,15 +604,15 @@ namespace HVRCORE
                 {
                     HVRRenderMgrCore.PostSingleRenderFunc();
                 }
+            }
 
-                // The multiview keywords are enabled in OnPreRender for single-pass and foveated
-                // cameras. They are disabled after each such camera so cameras rendering later do
-                // not inherit them.
-                if (HVRRenderMgrCore.mIsSinglePass || HVRRenderMgrCore.mIsFoveatedMode)
-                {
-                    Shader.DisableKeyword("STEREO_MULTIVIEW_ON");
-                    Shader.DisableKeyword("UNITY_STEREO_MULTIVIEW_ENABLED");
-                }
+            // The multiview keywords are enabled in OnPreRender for single-pass and foveated
+            // cameras. They are disabled after each such camera so cameras rendering later do
+            // not inherit them.
+            if (HVRRenderMgrCore.mIsSinglePass || HVRRenderMgrCore.mIsFoveatedMode)
+            {
+                Shader.DisableKeyword("STEREO_MULTIVIEW_ON");
+                Shader.DisableKeyword("UNITY_STEREO_MULTIVIEW_ENABLED");
             }
         }
 

@@ -1048,11 +1048,9 @@ namespace HVRCORE
             {
                 //customize
                 m_Width = m_UpdateWidth;
-                // Height is taken from m_UpdateWidth, not m_UpdateHeight, so the custom eye
-                // texture is always square at the update width.
-                m_Height = m_UpdateWidth;
+                m_Height = m_UpdateHeight;
                 mWidth = m_UpdateWidth;
-                mHeight = m_UpdateWidth;
+                mHeight = m_UpdateHeight;
 
                 mWidth = Math.Max(4, Math.Min(2048, mWidth));
                 mHeight = Math.Max(4, Math.Min(2048, mHeight));
