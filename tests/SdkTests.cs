@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
 using System.Threading.Tasks;
 using HVRCORE;
@@ -71,6 +73,15 @@ public class SdkTests
         HVRDevice.Left.SetPressed(ButtonType.ButtonTrigger, true);
         Host.Step();
         Assert.DoesNotContain("Version: v3.0.0.30", Host.ScreenText());
+
+        // Only the left controller connected: the overlay shows it.
+        TestHost.Reset();
+        Host.SetSystemProperty("hvr.unity.prop", "2");
+        HVRDevice.Right.Available = false;
+        HVRDevice.Left.Rotation = Quaternion.Euler(0, 45, 0);
+        TestHost.BuildRig();
+        Host.Step(15);
+        Assert.Contains("Controller: 45.0°", Host.ScreenText());
     }
 
     static string Ask(string key)
@@ -96,8 +107,16 @@ public class SdkTests
         Host.Press(KeyCode.N);
         Host.Step();
 
-        JsonElement all = JsonDocument.Parse(Ask("getAllGameObjects")).RootElement.GetProperty("GameObjects");
+        GameObject sign = new GameObject("Sign \"A\" [1]");
+        sign.transform.SetParent(GameObject.Find("HVRCamera").transform, false);
+        sign.transform.localPosition = new Vector3(1500, 0, 0);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        string json;
+        try { json = Ask("getAllGameObjects"); } finally { CultureInfo.CurrentCulture = culture; }
+        JsonElement all = JsonDocument.Parse(json).RootElement.GetProperty("GameObjects");
         JsonElement rig = all.EnumerateArray().Single(e => e.GetProperty("name").GetString() == "HVRCamera");
+        Assert.Equal("(1500.000,1.200,0.000)", Child(rig, "Sign \"A\" [1]").GetProperty("position").GetString());
         Assert.Equal(new[] { "Center Camera", "Left Camera", "Right Camera" }, rig.GetProperty("child").EnumerateArray().Select(e => e.GetProperty("name").GetString()).Take(3));
         Assert.False(rig.GetProperty("child")[1].TryGetProperty("child", out _));
         Assert.Contains(all.EnumerateArray(), e => e.GetProperty("name").GetString() == "MissWall" && e.GetProperty("collider").GetString() == "True");
@@ -111,6 +130,8 @@ public class SdkTests
         Assert.Equal("MissWall", JsonDocument.Parse(Ask("getHandlerHit HVRLeftController")).RootElement.GetProperty("name").GetString());
         Assert.Equal("{\"error\":\"handler not found\"}", Ask("getHandlerHit Nobody"));
         Assert.Equal("{\"error\":\"object not hit\"}", Ask("getHandlerHit HVRRightController"));
+        // The callback thread spins on these flags until the main thread clears them (an optimized build would hoist a plain read).
+        Assert.All(new[] { "getAll", "getHit" }, f => Assert.Contains(typeof(System.Runtime.CompilerServices.IsVolatile), typeof(HVRDfx).GetField(f, BindingFlags.Static | BindingFlags.NonPublic).GetRequiredCustomModifiers()));
     }
 
     [Fact]

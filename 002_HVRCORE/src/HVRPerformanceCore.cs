@@ -38,10 +38,10 @@ public class HVRPerformanceCore : MonoBehaviour {
     private UnityEngine.UI.Text thermalLevel;
 
     void Start() {
-        // Takes the second valid index, so at least two valid controller indices must exist here
-        // or this line throws.
+        // Takes the last valid index: the second one when both controllers are connected, the
+        // only one when a single controller is.
         int[] c_indices = HvrApi.GetControllerHandle().GetValidIndices();
-        mController = HvrApi.GetControllerHandle().GetControllerByIndex(c_indices[1]);
+        mController = HvrApi.GetControllerHandle().GetControllerByIndex(c_indices[c_indices.Length - 1]);
         mHelmet = HvrApi.GetHelmetHandle();
         mrenderHandle = HvrApi.GetRenderHandle();
         myCamera = HVRLayoutCore.m_CamCtrObj.gameObject;
@@ -119,6 +119,7 @@ public class HVRPerformanceCore : MonoBehaviour {
 
         Process proc = System.Diagnostics.Process.GetCurrentProcess();
         long usedMemory = proc.PrivateMemorySize64;
+        proc.Dispose();
 
         // Private bytes shown in MB, for example 314572800 / 1048576 = 300.0.
         processMemory.text = "Process Memory: " + (usedMemory / Mb).ToString("f1") + " MB";
@@ -201,9 +202,9 @@ public class HVRPerformanceCore : MonoBehaviour {
 
     private void getCPUfreq(UnityEngine.UI.Text cpuFreq) {
         try {
-            string f = System.IO.File.ReadAllText("sys/devices/system/cpu/cpu0/cpufreq/scaling_cur_freq");
+            string f = System.IO.File.ReadAllText("/sys/devices/system/cpu/cpu0/cpufreq/scaling_cur_freq");
             f = f.Trim();
-            cpuFreq.text = "CPU Freq: " + (float.Parse(f) / 1024.0f).ToString("f0") + " MHz";
+            cpuFreq.text = "CPU Freq: " + (float.Parse(f) / 1000.0f).ToString("f0") + " MHz";
         } catch (Exception) {
             cpuFreq.text = "CPU Freqq: 0 MHz";
         }

@@ -756,9 +756,9 @@ namespace HVRCORE
             if (mController == null)
             {
                 int[] validIndices = HvrApi.GetControllerHandle().GetValidIndices();
-                // Uses the second valid controller index, which assumes at least two valid
-                // indices.
-                mController = HvrApi.GetControllerHandle().GetControllerByIndex(validIndices[1]);
+                // Uses the last valid controller index: the second one when both controllers are
+                // connected, the only one when a single controller is.
+                mController = HvrApi.GetControllerHandle().GetControllerByIndex(validIndices[validIndices.Length - 1]);
             }
             else if (mController.IsAvailable() && mController.IsButtonDown(ButtonType.ButtonBack) && mController.IsButtonDown(ButtonType.ButtonTrigger))
             {
@@ -1048,11 +1048,9 @@ namespace HVRCORE
             {
                 //customize
                 m_Width = m_UpdateWidth;
-                // Height is taken from m_UpdateWidth, not m_UpdateHeight, so the custom eye
-                // texture is always square at the update width.
-                m_Height = m_UpdateWidth;
+                m_Height = m_UpdateHeight;
                 mWidth = m_UpdateWidth;
-                mHeight = m_UpdateWidth;
+                mHeight = m_UpdateHeight;
 
                 mWidth = Math.Max(4, Math.Min(2048, mWidth));
                 mHeight = Math.Max(4, Math.Min(2048, mHeight));
