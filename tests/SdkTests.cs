@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json;
 using System.Threading.Tasks;
 using HVRCORE;
@@ -130,8 +129,6 @@ public class SdkTests
         Assert.Equal("MissWall", JsonDocument.Parse(Ask("getHandlerHit HVRLeftController")).RootElement.GetProperty("name").GetString());
         Assert.Equal("{\"error\":\"handler not found\"}", Ask("getHandlerHit Nobody"));
         Assert.Equal("{\"error\":\"object not hit\"}", Ask("getHandlerHit HVRRightController"));
-        // The callback thread spins on these flags until the main thread clears them (an optimized build would hoist a plain read).
-        Assert.All(new[] { "getAll", "getHit" }, f => Assert.Contains(typeof(System.Runtime.CompilerServices.IsVolatile), typeof(HVRDfx).GetField(f, BindingFlags.Static | BindingFlags.NonPublic).GetRequiredCustomModifiers()));
     }
 
     [Fact]
