@@ -7,7 +7,7 @@ using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The game's other jobs (G12 to G15, G20, G22), each on scene objects stepped by the host.</summary>
+/// <summary>The game's other jobs, each on scene objects stepped by the host.</summary>
 public class GamePartsTests
 {
     public GamePartsTests()

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the game's jobs rest on: hit geometry (G18), scores, combos, penalties, stars (G7, G8, G11), JsonUtil (G21).</summary>
+/// <summary>The rules the game's jobs rest on: hit geometry, scores, combos, penalties, stars, JsonUtil.</summary>
 public class GameRulesTests
 {
     public GameRulesTests()

@@ -7,7 +7,7 @@ using UnityEngine.Playables;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The game's jobs in the main scene (G1 to G11, G16), built by the example's scene code and driven as a user would.</summary>
+/// <summary>The game's jobs in the main scene, built by the example's scene code and driven as a user would.</summary>
 public class GameTests
 {
     public GameTests()

@@ -2,7 +2,7 @@ using HVRCORE;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Controller animation (G17) and the motion helpers (G19), each on a scene object.</summary>
+/// <summary>Controller animation and the motion helpers, each on a scene object.</summary>
 public class MotionTests
 {
     public MotionTests()

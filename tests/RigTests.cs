@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Msg = HVRCORE.HVRDefCore.PluginMsg;
 
-/// <summary>The headset rig (H1 to H5): HVRRenderMgrCore on a rig object, on the headset stand-in.</summary>
+/// <summary>The headset rig: HVRRenderMgrCore on a rig object, on the headset stand-in.</summary>
 public class RigTests
 {
     public RigTests()

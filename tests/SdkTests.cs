@@ -6,7 +6,7 @@ using HVRCORE;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The SDK's other jobs (H6 to H10) on the headset stand-in.</summary>
+/// <summary>The SDK's other jobs on the headset stand-in.</summary>
 public class SdkTests
 {
     public SdkTests()
