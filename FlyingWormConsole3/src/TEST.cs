@@ -21,11 +21,11 @@ public class TEST : MonoBehaviour
             // LEFT_CONTROLLER maps to handle index 2. Any other value maps to index 1.
             if (controllerIndex == ControllerIndex.LEFT_CONTROLLER)
             {
-                m_Controller = handle.GetControllerByIndex(2);
+                m_Controller = handle.GetControllerByIndex((int)ControllerIndex.LEFT_CONTROLLER);
             }
             else
             {
-                m_Controller = handle.GetControllerByIndex(1);
+                m_Controller = handle.GetControllerByIndex((int)ControllerIndex.RIGHT_CONTROLLER);
             }
         }
 
@@ -101,7 +101,7 @@ public class TEST : MonoBehaviour
         {
             // Vibration always goes to the controller at index 2, whatever controllerIndex is set
             // to.
-            HvrApi.GetControllerHandle().GetControllerByIndex(2).StartVibration(0.5f, 2, 1f, HVRPluginCore.HVRControllerWaveformType.Type1);
+            HvrApi.GetControllerHandle().GetControllerByIndex((int)ControllerIndex.LEFT_CONTROLLER).StartVibration(0.5f, 2, 1f, HVRPluginCore.HVRControllerWaveformType.Type1);
         }
 
 
