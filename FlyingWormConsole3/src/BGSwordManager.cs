@@ -16,16 +16,16 @@ public class BGSwordManager : Singleton<BGSwordManager>
     public void InitSwordSing()
     {
         //using reflectioon aprr, to push reasourse to list.   represent model 
-        foreach (SwordType md in System.Enum.GetValues(typeof(SwordType)))
+        foreach (SwordType swordType in System.Enum.GetValues(typeof(SwordType)))
         {
-            GameObject swordType = CommonMeth.LoadHandSword(md);
-            if (swordType != null)
+            GameObject swordPrefab = CommonMeth.LoadHandSword(swordType);
+            if (swordPrefab != null)
             {
-                m_allswordDic[md] = swordType;
+                m_allswordDic[swordType] = swordPrefab;
             }
             else
             {
-                Debug.LogError("SwordType null,"+md);
+                Debug.LogError("SwordType null,"+swordType);
             }
         }
     }
@@ -46,22 +46,22 @@ public class BGSwordManager : Singleton<BGSwordManager>
             }
             if(LNowHandesword==null && RNowHandesword == null)
             {
-                GameObject swordLTran = GameObject.Instantiate(m_allswordDic[pan]);
-                swordLTran.transform.parent = LParent;
+                GameObject leftSword = GameObject.Instantiate(m_allswordDic[pan]);
+                leftSword.transform.parent = LParent;
                 // The left sword is turned 180 degrees on z more than the right, so the pair
                 // mirror each other.
-                swordLTran.transform.localEulerAngles = new Vector3(-90, 0, 180);  
-                swordLTran.transform.localPosition = new Vector3(0,0, 0);//手剑位置
+                leftSword.transform.localEulerAngles = new Vector3(-90, 0, 180);  
+                leftSword.transform.localPosition = new Vector3(0,0, 0);//手剑位置
                 // The model is scaled by 100 to match the hand's scale.
-                swordLTran.transform.localScale = new Vector3(100,100,100);
-                LNowHandesword = swordLTran;
+                leftSword.transform.localScale = new Vector3(100,100,100);
+                LNowHandesword = leftSword;
 
-                GameObject swordRTran = GameObject.Instantiate(m_allswordDic[pan]);
-                swordRTran.transform.parent = RParent;
-                swordRTran.transform.localEulerAngles = new Vector3(-90, 0, 0);
-                swordRTran.transform.localPosition = new Vector3(0, 0, 0);//手剑位置
-                swordRTran.transform.localScale = new Vector3(100,100,100)  ;
-                RNowHandesword = swordRTran;
+                GameObject rightSword = GameObject.Instantiate(m_allswordDic[pan]);
+                rightSword.transform.parent = RParent;
+                rightSword.transform.localEulerAngles = new Vector3(-90, 0, 0);
+                rightSword.transform.localPosition = new Vector3(0, 0, 0);//手剑位置
+                rightSword.transform.localScale = new Vector3(100,100,100)  ;
+                RNowHandesword = rightSword;
                 m_nowSwordType = pan;
 
             }
