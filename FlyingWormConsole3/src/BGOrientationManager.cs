@@ -13,16 +13,16 @@ public class BGOrientationManager : Singleton<BGOrientationManager>
     {
         //using reflectioon aprr, to push reasourse to list.   represent model 
 
-        foreach (OrientationType md in Enum.GetValues(typeof(OrientationType)))
+        foreach (OrientationType orientation in Enum.GetValues(typeof(OrientationType)))
         {
-            GameObject mdType = CommonMeth.LoadOrientation(md);
-            if (mdType != null)
+            GameObject orientationPrefab = CommonMeth.LoadOrientation(orientation);
+            if (orientationPrefab != null)
             {
-                m_orientationAll[md] = mdType;
+                m_orientationAll[orientation] = orientationPrefab;
             }
             else
             {
-                Debug.LogError("No this  m_orientationAll. " + md);
+                Debug.LogError("No this  m_orientationAll. " + orientation);
             }
 
         }
@@ -31,14 +31,14 @@ public class BGOrientationManager : Singleton<BGOrientationManager>
     public GameObject CrateToOritatiuon(OrientationType pan)
     {
 
-        GameObject swordPanTran = null;
+        GameObject orientationPrefab = null;
         if (m_orientationAll.ContainsKey(pan))
         {
             // Returns the stored prefab itself, not a copy, so callers must instantiate it.
-            swordPanTran = m_orientationAll[pan];
+            orientationPrefab = m_orientationAll[pan];
         }
 
-        return swordPanTran;
+        return orientationPrefab;
     }
 
 }
