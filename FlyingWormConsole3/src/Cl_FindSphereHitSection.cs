@@ -43,10 +43,10 @@ public class Cl_FindSphereHitSection
         //When axis = 2, the east and north (-z) directions are north and south
         //When axis = 1, the east and east (+ x) directions look east, west, and west.
         //When axis = 0, the east and east (+ x) directions look up, down, and west.
-        int num = (axis == 2) ? 0 : 2;
+        int referenceAxis = (axis == 2) ? 0 : 2;
 
         // SignedAngle returns -180 to 180 around the chosen axis.
-        float angleBetwen = Vector3.SignedAngle(axisdirVector[num], hitInSphere, axisdirVector[axis]);
+        float angleBetwen = Vector3.SignedAngle(axisdirVector[referenceAxis], hitInSphere, axisdirVector[axis]);
 
         //Degree to index
 
@@ -57,9 +57,9 @@ public class Cl_FindSphereHitSection
             angleBetwen += 360f;
         }
 
-        float Rotation_direction = (360f) / partition; //  0 to 45 degree every interval is one label
+        float sectorAngle = (360f) / partition; //  0 to 45 degree every interval is one label
         // With partition 8 each sector spans 45 degrees, e.g. 100 degrees gives index 2.
-        hitSectorNumber = Mathf.FloorToInt(angleBetwen / Rotation_direction); // Round down, final index ;
+        hitSectorNumber = Mathf.FloorToInt(angleBetwen / sectorAngle); // Round down, final index ;
 
         //Reverse order
         hitSectorNumber=(hitSectorNumber == 0) ? 1:partition- hitSectorNumber + 1;
@@ -106,15 +106,15 @@ public class Cl_FindSphereHitSection
         //When axis=2, the east and north (-z) directions are north and south
         //When axis=1, the east and east (+ x) directions look east, west, and west.
         //When axis=0, the east and east (+ x) directions look up, down, and west.
-        int num = (axis == 2) ? 0 : 2;
+        int referenceAxis = (axis == 2) ? 0 : 2;
 
         // With partition 8, dir 1 gives 0 degrees and dir 3 gives -90 degrees.
         float rotationalDegrees = -1 * (dir - 1) * 360 / partition;// Rotation angle
 
-        Quaternion quaternion = Quaternion.AngleAxis(rotationalDegrees, axisdirVector[axis]);
+        Quaternion rotation = Quaternion.AngleAxis(rotationalDegrees, axisdirVector[axis]);
 
         // The reference direction is rotated to the sector named by dir, then reversed.
-        Vector3 Correspondenceaxes = quaternion * (-1 * axisdirVector[num]);
+        Vector3 Correspondenceaxes = rotation * (-1 * axisdirVector[referenceAxis]);
 
         float angleBetwen = Vector3.SignedAngle(Correspondenceaxes, hitInSphere, axisdirVector[axis]);
 
