@@ -19,12 +19,12 @@ public class ReadLitJson : MonoBehaviour
         JsonReader reader = new JsonReader(sr);
         print(reader.ToString());
         // The JSON root must be an array of Module objects for this mapping.
-        List<Module> marry = JsonMapper.ToObject<List<Module>>(reader);
+        List<Module> modules = JsonMapper.ToObject<List<Module>>(reader);
         sr.Close();
-        ParameterData.modules = marry;
-        for (int i = 0; i < marry.Count; i++)
+        ParameterData.modules = modules;
+        for (int i = 0; i < modules.Count; i++)
         {
-            print("mingzi:" + marry[i].ModuleType);
+            print("mingzi:" + modules[i].ModuleType);
         }
 
         StreamReader sr1 = new StreamReader(Application.dataPath + $"/StreamingAssets/Rhythm.json");
