@@ -207,8 +207,8 @@ public class GameMusicWork : Singleton<GameMusicWork>
     /// <summary>
     /// 物体特效管理库，获取上一个特效的参数，停掉，激活现在的特效
     /// </summary>
-    /// <param name="gg"></param>
-    public void EffectLibController(GameObject gg)
+    /// <param name="effect"></param>
+    public void EffectLibController(GameObject effect)
     {
         // Keeps two effects: the previous one is hidden, and the one before that is destroyed. A
         // null argument is stored as is.
@@ -222,7 +222,7 @@ public class GameMusicWork : Singleton<GameMusicWork>
                 OLdEffectgame = Effectgame;
                 OLdEffectgame.SetActive(false);
         }
-        Effectgame = gg;
+        Effectgame = effect;
     }
 
     /// <summary>
