@@ -104,10 +104,10 @@ public class EvePoint : MonoBehaviour
     /// </summary>
     private void DrawCube(Bounds bound, Material mat,bool DrawOrDel)//Bounds是一个包围盒，里面存储了物体的方位尺寸信息
     {
-        Vector3 cc=bound.center;//用包围盒找到物体中心点
-        Vector3 df = bound.size / 2;//包围盒找到物体边长
-        Vector3 x1 = cc + df;//得到一个对角点
-        Vector3 x2 = cc - df;//得到另一个对角点
+        Vector3 center=bound.center;//用包围盒找到物体中心点
+        Vector3 halfSize = bound.size / 2;//包围盒找到物体边长
+        Vector3 x1 = center + halfSize;//得到一个对角点
+        Vector3 x2 = center - halfSize;//得到另一个对角点
         Vector3 x3 = new Vector3(x2.x, x1.y, x2.z);
         Vector3 x4 = new Vector3(x2.x, x1.y, x1.z);
         Vector3 x5 = new Vector3(x1.x, x1.y, x1.z);
