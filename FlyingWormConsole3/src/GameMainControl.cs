@@ -26,7 +26,7 @@ public class GameMainControl : UIPanelItem
     {
         UIMaingame();
     }
-    float timeD;
+    float elapsedTime;
     public void UIMaingame()
     {
         T_Scroe.enabled = true;
@@ -36,9 +36,9 @@ public class GameMainControl : UIPanelItem
 
         // Elapsed time comes from the round's own countdown. The fill ratio passes 1 if the song
         // runs past BgMlongTime.
-        timeD = ParameterData.BgMlongTime - Singleton<GameMusicWork>.Instance.DownTimeone;
-        slider.value = timeD / ParameterData.BgMlongTime;
-        m_progree.material.SetFloat("_Fill",timeD / ParameterData.BgMlongTime);
+        elapsedTime = ParameterData.BgMlongTime - Singleton<GameMusicWork>.Instance.DownTimeone;
+        slider.value = elapsedTime / ParameterData.BgMlongTime;
+        m_progree.material.SetFloat("_Fill",elapsedTime / ParameterData.BgMlongTime);
     }
     public Renderer m_progree;
 

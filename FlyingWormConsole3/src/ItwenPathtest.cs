@@ -20,10 +20,10 @@ public class ItwenPathtest : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.F))
         {
 
-            Hashtable hash2 = new Hashtable();
-            hash2.Add("speed", 2f);     //匀速平移时的速度
-            hash2.Add("time", 5.5f);
-            iTween.MoveTo(gameObject, hash2);
+            Hashtable hash = new Hashtable();
+            hash.Add("speed", 2f);     //匀速平移时的速度
+            hash.Add("time", 5.5f);
+            iTween.MoveTo(gameObject, hash);
 
         }
     }

@@ -32,29 +32,29 @@ public class ScroeRaningControl : UIPanelItem
     {
   
         //最高得分相关公式
-        float nf = (float)curScore / 2;
+        float accuracy = (float)curScore / 2;
         
         
         print(curScore);
         int lv = 1;
-        if (nf <= 60)
+        if (accuracy <= 60)
         {
             lv = 1;
 
         }
-        else if (nf <= 70 && nf > 60)
+        else if (accuracy <= 70 && accuracy > 60)
         {
             lv = 2;
         }
-        else if (nf <= 80 && nf > 70)
+        else if (accuracy <= 80 && accuracy > 70)
         {
             lv = 3;
         }
-        else if (nf <= 90 && nf > 80)
+        else if (accuracy <= 90 && accuracy > 80)
         {
             lv = 4;
         }
-        else if (nf > 90)
+        else if (accuracy > 90)
         {
             lv = 5;
 

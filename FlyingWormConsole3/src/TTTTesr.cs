@@ -5,12 +5,12 @@ public class TTTTesr : MonoBehaviour
 {
     public GameObject planeQuie;
     string Bgmusic = "BGMSound1";
-    BGMType gMType = BGMType.BGMSound;
+    BGMType bgmType = BGMType.BGMSound;
     SoundType soundType = SoundType.AudioHit;
 
     void Start()
     {
-        Singleton<BGSoundManager>.Instance.PlayBGM(gMType, true);
+        Singleton<BGSoundManager>.Instance.PlayBGM(bgmType, true);
         Singleton<BGSoundManager>.Instance.PlaySound(soundType);
         // Reading .material gives this renderer its own material instance, so only planeQuie turns
         // red.
@@ -24,7 +24,7 @@ public class TTTTesr : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.F))
         {
-            gMType = gMType + 1;
+            bgmType = bgmType + 1;
             // Each F press steps to the next enum value and plays it. Nothing wraps after the last
             // member.
             soundType = soundType + 1;
