@@ -73,8 +73,7 @@ public class BGUIManager : Singleton<BGUIManager>
             {
                 GameObject.Destroy(uIPanelItem);
             }
-            GameObject _tempUIPanel = GameObject.Instantiate(m_allUIMDic[pan].gameObject);
-            uIPanelItem = _tempUIPanel;
+            uIPanelItem = GameObject.Instantiate(m_allUIMDic[pan].gameObject);
         }
     }
 

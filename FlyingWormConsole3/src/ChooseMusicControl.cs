@@ -22,7 +22,7 @@ public class ChooseMusicControl : MonoBehaviour {
     {
         for (int i = 0; i < ParameterData.musicDatas.Count; i++)
         {
-            GameObject loadItems= Instantiate(Items, Content.transform)as GameObject;
+            GameObject loadItems= Instantiate(Items, Content.transform);
             loadItems.SetActive(true);
             IteamSongs iteamsong= loadItems.transform.GetComponent<IteamSongs>();
             if (iteamsong==null)

@@ -24,7 +24,7 @@ public class DestoryItime : MonoBehaviour {
         // limit.
         if (nowTime>DesTime)
         {
-            Destroy(transform.gameObject);
+            Destroy(gameObject);
         }
     }
 
