@@ -200,26 +200,26 @@ public class HVRDfx : MonoBehaviour {
     public static string getAllGameObjects() {
         try {
             List<Transform> roots = new List<Transform>();
-            Transform[] gameObjects = FindObjectsOfType<Transform>();
-            List<Transform> childs = new List<Transform>();
+            Transform[] transforms = FindObjectsOfType<Transform>();
+            List<Transform> leaves = new List<Transform>();
 
             //找所有无子节点的gameobject
-            for (int i = 0; i < gameObjects.Length; i++) {
-                if (gameObjects[i].childCount == 0) {
-                    childs.Add(gameObjects[i]);
+            for (int i = 0; i < transforms.Length; i++) {
+                if (transforms[i].childCount == 0) {
+                    leaves.Add(transforms[i]);
                 }
             }
 
             //从子节点往回找，找到头节点
-            Dictionary<Transform, bool> dic = new Dictionary<Transform, bool>();
+            Dictionary<Transform, bool> visited = new Dictionary<Transform, bool>();
 
-            for (int i = 0; i < childs.Count; i++) {
-                Transform tf = childs[i];
+            for (int i = 0; i < leaves.Count; i++) {
+                Transform tf = leaves[i];
 
                 // The dictionary marks visited transforms, so a climb stops at any ancestor
                 // another leaf already reached. Each root is therefore added exactly once.
-                while (!dic.ContainsKey(tf)) {
-                    dic.Add(tf, true);
+                while (!visited.ContainsKey(tf)) {
+                    visited.Add(tf, true);
 
                     if (tf.parent == null) {
                         roots.Add(tf);
@@ -231,20 +231,20 @@ public class HVRDfx : MonoBehaviour {
             }
 
             //向下遍历所有子节点
-            SceneInfo s = new SceneInfo();
-            s.GameObjects = new List<ItemInfo>();
+            SceneInfo scene = new SceneInfo();
+            scene.GameObjects = new List<ItemInfo>();
 
             for (int i = 0; i < roots.Count; i++) {
-                ItemInfo g = getChild(roots[i]);
+                ItemInfo rootItem = getChild(roots[i]);
 
-                if (g != null)
-                    s.GameObjects.Add(g);
+                if (rootItem != null)
+                    scene.GameObjects.Add(rootItem);
             }
 
             // JsonUtility writes child as a quoted string. This replacement puts back the array
             // each child string holds, undoing only that string's escapes, and drops empty child
             // fields; quotes and brackets in names and texts stay as JsonUtility escaped them.
-            return Regex.Replace(JsonUtility.ToJson(s), ",\"child\":\"((?:[^\"\\\\]|\\\\.)*)\"",
+            return Regex.Replace(JsonUtility.ToJson(scene), ",\"child\":\"((?:[^\"\\\\]|\\\\.)*)\"",
                                 m => m.Groups[1].Length == 0 ? "" : ",\"child\":" + Regex.Replace(m.Groups[1].Value, @"\\(.)", "$1"));
         } catch (System.Exception e) {
             HVRCORE.HVRLogCore.LOGE(TAG, e.Message);
@@ -296,63 +296,63 @@ public class HVRDfx : MonoBehaviour {
         }
     }
 
-    internal static ItemInfo getChild(Transform go) {
-        if (go == null) return null;
+    internal static ItemInfo getChild(Transform tf) {
+        if (tf == null) return null;
 
         // Inactive objects are skipped together with their whole subtree.
-        if (!go.gameObject.activeInHierarchy) return null;
+        if (!tf.gameObject.activeInHierarchy) return null;
 
         // 加入GameObjectManager
-        HVRCORE.HVRGameObjectManager.getManagerInstance().addGameObject(go.gameObject);
-        ItemInfo obj = writeJson(go);
+        HVRCORE.HVRGameObjectManager.getManagerInstance().addGameObject(tf.gameObject);
+        ItemInfo item = writeJson(tf);
 
-        if (go.childCount == 0) {
-            return obj;
+        if (tf.childCount == 0) {
+            return item;
         }
 
         List<ItemInfo> items = new List<ItemInfo>();
 
-        for (int i = 0; i < go.childCount; i++) {
-            ItemInfo g = getChild(go.GetChild(i));
+        for (int i = 0; i < tf.childCount; i++) {
+            ItemInfo childItem = getChild(tf.GetChild(i));
 
-            if (g != null)
-                items.Add(g);
+            if (childItem != null)
+                items.Add(childItem);
         }
 
         // Children are serialized here into a string array using the same unwrapping as the top
         // level. Leaves keep an empty child field, which is removed later.
-        obj.child = "[";
+        item.child = "[";
 
         foreach (ItemInfo entry in items) {
-            obj.child += Regex.Replace(JsonUtility.ToJson(entry), ",\"child\":\"((?:[^\"\\\\]|\\\\.)*)\"",
+            item.child += Regex.Replace(JsonUtility.ToJson(entry), ",\"child\":\"((?:[^\"\\\\]|\\\\.)*)\"",
                                 m => m.Groups[1].Length == 0 ? "" : ",\"child\":" + Regex.Replace(m.Groups[1].Value, @"\\(.)", "$1"));
 
             if (items.IndexOf(entry) != (items.Count() - 1)) {
-                obj.child += ",";
+                item.child += ",";
             }
         }
 
-        obj.child += "]";
-        return obj;
+        item.child += "]";
+        return item;
     }
 
-    internal static ItemInfo writeJson(Transform go) {
-        if (go == null) {
+    internal static ItemInfo writeJson(Transform tf) {
+        if (tf == null) {
             return null;
         }
 
         ItemInfo itemInfo = null;
 
-        UnityEngine.UI.Text textInfo = go.GetComponent<UnityEngine.UI.Text>();
+        UnityEngine.UI.Text textInfo = tf.GetComponent<UnityEngine.UI.Text>();
 
         if (textInfo != null) {
             itemInfo = new TextItemInfo();
             ((TextItemInfo)itemInfo).text = textInfo.text;
-            ((TextItemInfo)itemInfo).scale = vector2String(go.gameObject.transform.localScale);
+            ((TextItemInfo)itemInfo).scale = vector2String(tf.localScale);
             ((TextItemInfo)itemInfo).fontSize = textInfo.fontSize;
         }
 
-        UnityEngine.UI.Image imageInfo = go.GetComponent<UnityEngine.UI.Image>();
+        UnityEngine.UI.Image imageInfo = tf.GetComponent<UnityEngine.UI.Image>();
 
         // If an object has both Text and Image, it is reported as an Image and the text fields are
         // lost.
@@ -365,27 +365,27 @@ public class HVRDfx : MonoBehaviour {
             itemInfo = new ItemInfo();
         }
 
-        itemInfo.name = go.name;
-        itemInfo.instanceID = go.gameObject.GetInstanceID().ToString();
-        itemInfo.layer = go.gameObject.layer.ToString();
+        itemInfo.name = tf.name;
+        itemInfo.instanceID = tf.gameObject.GetInstanceID().ToString();
+        itemInfo.layer = tf.gameObject.layer.ToString();
         Vector3 targetPos = new Vector3();
 
         // Layer 5 is Unity's built-in UI layer. UI elements report the centre of their rect
         // instead of the pivot.
-        if (go.gameObject.layer == 5) { // layer为5时
-            targetPos = getUIPositionVector3(go.gameObject);
+        if (tf.gameObject.layer == 5) { // layer为5时
+            targetPos = getUIPositionVector3(tf.gameObject);
         } else {
-            targetPos = go.position;
+            targetPos = tf.position;
         }
 
         itemInfo.position = vector2String(targetPos);
-        Quaternion q = go.gameObject.transform.rotation;
+        Quaternion q = tf.rotation;
         // Stored in x,y,z,w order; the rotation field below holds the Euler angles.
         itemInfo.quaternion = string.Format(CultureInfo.InvariantCulture, "({0},{1},{2},{3})", q.x, q.y, q.z, q.w);
         itemInfo.screenPos = vector2String(world2ScreenPos(targetPos));
-        itemInfo.rotation = vector2String(go.eulerAngles);
-        itemInfo.visible = go.gameObject.activeInHierarchy.ToString();
-        itemInfo.collider = hasCollider(go.gameObject).ToString();
+        itemInfo.rotation = vector2String(tf.eulerAngles);
+        itemInfo.visible = tf.gameObject.activeInHierarchy.ToString();
+        itemInfo.collider = hasCollider(tf.gameObject).ToString();
         return itemInfo;
     }
 
@@ -401,8 +401,7 @@ public class HVRDfx : MonoBehaviour {
             float height = go.GetComponent<RectTransform>().rect.height;
             // Moves from the pivot to the rect centre in local space. For pivot (0,1) and size
             // 100×40 the offset is (50,-20).
-            Vector3 targetPos = go.transform.TransformPoint((0.5f - x) * width, (0.5f - y) * height, 0);
-            return targetPos;
+            return go.transform.TransformPoint((0.5f - x) * width, (0.5f - y) * height, 0);
         } catch (System.Exception) {
             return go.transform.position;
         }
@@ -411,18 +410,15 @@ public class HVRDfx : MonoBehaviour {
     internal static string vector2String(Vector2 vec) {
         // F3 with the invariant culture: no group separators and a point for decimals, so the
         // only commas inside the parentheses are those between the values.
-        string str = string.Format(CultureInfo.InvariantCulture, "({0:F3},{1:F3})", vec.x, vec.y);
-        return str;
+        return string.Format(CultureInfo.InvariantCulture, "({0:F3},{1:F3})", vec.x, vec.y);
     }
 
     internal static string vector2String(Vector3 vec) {
-        string str = string.Format(CultureInfo.InvariantCulture, "({0:F3},{1:F3},{2:F3})", vec.x, vec.y, vec.z);
-        return str;
+        return string.Format(CultureInfo.InvariantCulture, "({0:F3},{1:F3},{2:F3})", vec.x, vec.y, vec.z);
     }
 
     internal static string vector2String(Quaternion qua) {
-        string str = string.Format(CultureInfo.InvariantCulture, "({0:F3},{1:F3},{2:F3},{3:F3})", qua.w, qua.x, qua.y, qua.z);
-        return str;
+        return string.Format(CultureInfo.InvariantCulture, "({0:F3},{1:F3},{2:F3},{3:F3})", qua.w, qua.x, qua.y, qua.z);
     }
 
     //世界坐标转屏幕坐标
@@ -456,8 +452,7 @@ public class HVRDfx : MonoBehaviour {
             leftVec.y = (leftVec.y + rightVec.y) / 2;
             return leftVec;
         } else if (singleCamera != null) {
-            Vector2 singleVec = singleCamera.WorldToScreenPoint(pos);
-            return singleVec;
+            return singleCamera.WorldToScreenPoint(pos);
         } else {
             HVRCORE.HVRLogCore.LOGE(TAG, "world2ScreenPos camera null");
             // With no camera found, the result is (0,0).
