@@ -138,14 +138,14 @@ namespace HVRCORE
                 // Copies of the projection with the depth-scale element m22 forced to -1. This set
                 // is bound before the skybox, and the normal VP set is restored after it. Both
                 // buffers must stay paired, or the skybox matrices leak into later geometry.
-                Matrix4x4 vpLeftLowR = pLeftLow;
-                vpLeftLowR.m22 = -1;
-                Matrix4x4 vpLeftHighR = pLeftHigh;
-                vpLeftHighR.m22 = -1;
+                Matrix4x4 pLeftLowR = pLeftLow;
+                pLeftLowR.m22 = -1;
+                Matrix4x4 pLeftHighR = pLeftHigh;
+                pLeftHighR.m22 = -1;
 
                 Matrix4x4[] reverseUnity_StereoMatrixVP = {
-                    vpLeftLowR * vLeftLow,
-                    vpLeftHighR * vLeftHigh,
+                    pLeftLowR * vLeftLow,
+                    pLeftHighR * vLeftHigh,
                 };
                 CommandBuffer cbReverseVP = new CommandBuffer();
                 // Only one buffer per event should exist, so the previous BeforeSkybox buffer is
@@ -203,14 +203,14 @@ namespace HVRCORE
                 cbVP.SetGlobalMatrixArray("unity_StereoMatrixVP", unity_StereoMatrixVP);
                 rightFoveatedCamera.AddCommandBuffer(CameraEvent.AfterSkybox, cbVP);
 
-                Matrix4x4 vpRightLowR = pRightLow;
-                vpRightLowR.m22 = -1;
-                Matrix4x4 vpRightHighR = pRightHigh;
-                vpRightHighR.m22 = -1;
+                Matrix4x4 pRightLowR = pRightLow;
+                pRightLowR.m22 = -1;
+                Matrix4x4 pRightHighR = pRightHigh;
+                pRightHighR.m22 = -1;
 
                 Matrix4x4[] reverseUnity_StereoMatrixVP = {
-                    vpRightLowR * vRightLow,
-                    vpRightHighR * vRightHigh,
+                    pRightLowR * vRightLow,
+                    pRightHighR * vRightHigh,
                 };
                 CommandBuffer cbReverseVP = new CommandBuffer();
                 rightFoveatedCamera.RemoveCommandBuffers(CameraEvent.BeforeSkybox);
@@ -241,12 +241,12 @@ namespace HVRCORE
                 Shader.SetGlobalMatrixArray("unity_StereoCameraToWorld", unity_StereoCameraToWorld);
 
                 //both eyes camera position
-                Vector4[] rightCameraPos = new Vector4[2];
+                Vector4[] cameraPos = new Vector4[2];
                 // Slot 1 (right) is the centre object plus half the eye distance along local x.
                 // Slot 0 (left) is the centre object minus the same amount.
-                rightCameraPos[1] = (Vector4)(HVRLayoutCore.m_SingleCtrObj.position + HVRLayoutCore.m_SingleCtrObj.rotation * new Vector3(HVRLayoutCore.fEyeDist / 2, 0, 0));
-                rightCameraPos[0] = (Vector4)(HVRLayoutCore.m_SingleCtrObj.position + HVRLayoutCore.m_SingleCtrObj.rotation * new Vector3(-HVRLayoutCore.fEyeDist / 2, 0, 0));
-                Shader.SetGlobalVectorArray("unity_StereoWorldSpaceCameraPos", rightCameraPos);
+                cameraPos[1] = (Vector4)(HVRLayoutCore.m_SingleCtrObj.position + HVRLayoutCore.m_SingleCtrObj.rotation * new Vector3(HVRLayoutCore.fEyeDist / 2, 0, 0));
+                cameraPos[0] = (Vector4)(HVRLayoutCore.m_SingleCtrObj.position + HVRLayoutCore.m_SingleCtrObj.rotation * new Vector3(-HVRLayoutCore.fEyeDist / 2, 0, 0));
+                Shader.SetGlobalVectorArray("unity_StereoWorldSpaceCameraPos", cameraPos);
 
                 Shader.SetGlobalMatrixArray("unity_StereoMatrixV", unity_StereoWorldToCamera);
                 Shader.SetGlobalMatrixArray("unity_StereoMatrixInvV", unity_StereoCameraToWorld);
@@ -263,11 +263,11 @@ namespace HVRCORE
 
                 // One depth-modified projection serves both eyes, and it is bound before the
                 // skybox like in the foveated branches.
-                Matrix4x4 vpR = p;
-                vpR.m22 = -1;
+                Matrix4x4 pR = p;
+                pR.m22 = -1;
                 Matrix4x4[] reverseUnity_StereoMatrixVP = {
-                    vpR * vLeft,
-                    vpR * vRight,
+                    pR * vLeft,
+                    pR * vRight,
                 };
                 CommandBuffer cbReverseVP = new CommandBuffer();
                 singleCamera.RemoveCommandBuffers(CameraEvent.BeforeSkybox);
@@ -501,7 +501,7 @@ namespace HVRCORE
         {
             if (gameObject.name == HVRDefCore.m_LeftCamName && !HVRRenderMgrCore.mIsFoveatedMode)
             {
-                leftSkyBoxComp = gameObject.GetComponent<Skybox>() as Skybox;
+                leftSkyBoxComp = gameObject.GetComponent<Skybox>();
                 if (leftSkyBoxComp == null)
                 {
                     leftSkyBoxComp = gameObject.AddComponent<Skybox>();
@@ -515,7 +515,7 @@ namespace HVRCORE
             }
             else if (gameObject.name == HVRDefCore.m_RightCamName && !HVRRenderMgrCore.mIsFoveatedMode)
             {
-                rightSkyBoxComp = gameObject.GetComponent<Skybox>() as Skybox;
+                rightSkyBoxComp = gameObject.GetComponent<Skybox>();
                 if (rightSkyBoxComp == null)
                 {
                     rightSkyBoxComp = gameObject.AddComponent<Skybox>();
@@ -529,7 +529,7 @@ namespace HVRCORE
             }
             else if (gameObject.name == HVRDefCore.m_LeftFoveatedCamName)
             {
-                leftFoveatedSkyBoxComp = gameObject.GetComponent<Skybox>() as Skybox;
+                leftFoveatedSkyBoxComp = gameObject.GetComponent<Skybox>();
                 if (leftFoveatedSkyBoxComp == null)
                 {
                     leftFoveatedSkyBoxComp = gameObject.AddComponent<Skybox>();
@@ -543,7 +543,7 @@ namespace HVRCORE
             }
             else if (gameObject.name == HVRDefCore.m_RightFoveatedCamName)
             {
-                rightFoveatedSkyBoxComp = gameObject.GetComponent<Skybox>() as Skybox;
+                rightFoveatedSkyBoxComp = gameObject.GetComponent<Skybox>();
                 if (rightFoveatedSkyBoxComp == null)
                 {
                     rightFoveatedSkyBoxComp = gameObject.AddComponent<Skybox>();
@@ -557,7 +557,7 @@ namespace HVRCORE
             }
             else if (gameObject.name == HVRDefCore.m_SingleCamName)
             {
-                singleSkyBoxComp = gameObject.GetComponent<Skybox>() as Skybox;
+                singleSkyBoxComp = gameObject.GetComponent<Skybox>();
                 if (singleSkyBoxComp == null)
                 {
                     singleSkyBoxComp = gameObject.AddComponent<Skybox>();
