@@ -97,7 +97,7 @@ public class HVRPerformanceCore : MonoBehaviour {
 
         // Seeds both point lists with 40 points at the right edge. LateUpdate assumes each list is
         // non-empty and keeps its length equal to positionCount.
-        for (int i = 0; i < 40; i++) {
+        for (int i = 0; i < lineLength; i++) {
             lineSubmitPoints.Add(new Vector3(width, 0, 0));
             lineRenderPoints.Add(new Vector3(width, 0, 0));
         }
@@ -234,9 +234,9 @@ public class HVRPerformanceCore : MonoBehaviour {
     private void getControllerYaw(UnityEngine.UI.Text controller) {
         // A controller that reports unavailable is shown as null, the same as a missing handle.
         if ((mController != null) && mController.IsAvailable()) {
-            Posture mControllerPosture = new Posture();
-            mController.GetPosture(ref mControllerPosture);
-            float controllerYaw = mControllerPosture.rotation.eulerAngles.y;
+            Posture controllerPosture = new Posture();
+            mController.GetPosture(ref controllerPosture);
+            float controllerYaw = controllerPosture.rotation.eulerAngles.y;
             controller.text = "Controller: " + controllerYaw.ToString("f1") + "°";
         } else {
             controller.text = "Controller: null";
