@@ -293,8 +293,7 @@ public class HVR6DOFControllerAnimator : MonoBehaviour
             // direction weights.
             if (isThumbTouch)
             {
-                ThumbStatus tmpStatus = thumbTouchStatu;
-                if (tmpStatus != ThumbStatus.STICK)
+                if (thumbTouchStatu != ThumbStatus.STICK)
                 {
                     return;
                 }
@@ -432,8 +431,7 @@ public class HVR6DOFControllerAnimator : MonoBehaviour
             }
             if (isThumbTouch)
             {
-                ThumbStatus tmpStatus = thumbTouchStatu;
-                if (tmpStatus != ThumbStatus.AX)
+                if (thumbTouchStatu != ThumbStatus.AX)
                 {
                     return;
                 }
@@ -502,8 +500,7 @@ public class HVR6DOFControllerAnimator : MonoBehaviour
             }
             if (isThumbTouch)
             {
-                ThumbStatus tmpStatus = thumbTouchStatu;
-                if (tmpStatus != ThumbStatus.BY)
+                if (thumbTouchStatu != ThumbStatus.BY)
                 {
                     return;
                 }
@@ -758,8 +755,7 @@ public class HVR6DOFControllerAnimator : MonoBehaviour
         {
             if (isThumbPress)
             {
-                ThumbStatus tmpStatus = thumbPressStatu;
-                if (tmpStatus != ThumbStatus.HOME)
+                if (thumbPressStatu != ThumbStatus.HOME)
                 {
                     return;
                 }
