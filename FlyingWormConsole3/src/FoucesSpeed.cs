@@ -75,17 +75,17 @@ public class FoucesSpeed : MonoBehaviour {
                 StartCoroutine("StartDetroyIt");
                 break;
             case (int)RealModueLayer.Shpere:
-                ContactPoint FisrtPoint = collision.contacts[0];
-                Vector3 collisionPo = FisrtPoint.point;
+                ContactPoint FirstPoint = collision.contacts[0];
+                Vector3 collisionPo = FirstPoint.point;
                 // Computed but not used further in this method.
-                Vector3 ColorCenterOffset = transform.position - FisrtPoint.point;
+                Vector3 ColorCenterOffset = transform.position - FirstPoint.point;
                 Singleton<BGSoundManager>.Instance.PlaySound(SoundType.AudioHit);
-                string SaberNmae = "";
+                string SaberName = "";
                 bool SaberVibDel = true;
                 //根据名字判断部位
                 if (collision.transform.parent.name.Contains("Enviroments"))
                 {
-                    SaberNmae = "Acvf";
+                    SaberName = "Acvf";
                     SaberVibDel = false;
                 }
                 else
@@ -93,24 +93,24 @@ public class FoucesSpeed : MonoBehaviour {
 
                     // Climbs four parents to reach the controller root. It throws if the collider
                     // is nested fewer than four levels deep.
-                    SaberNmae = collision.transform.parent.parent.parent.parent.name;
+                    SaberName = collision.transform.parent.parent.parent.parent.name;
                 }
-                if (SaberNmae.Contains("HVRRightController"))
+                if (SaberName.Contains("HVRRightController"))
                 {
                     // Index 1 is the right controller and 2 the left. idHandle keeps its last
                     // value when the name matches neither, but vibration is turned off then.
-                    idHandle = 1;
+                    idHandle = (int)HVRCORE.ControllerIndex.RIGHT_CONTROLLER;
                 }
-                else if (SaberNmae.Contains("HVRLeftController"))
+                else if (SaberName.Contains("HVRLeftController"))
                 {
-                    idHandle = 2;
+                    idHandle = (int)HVRCORE.ControllerIndex.LEFT_CONTROLLER;
                 }
                 else
                 {
                     SaberVibDel = false;
                 }
                 //击打到球体
-                if (OrientationID != 0)
+                if (OrientationID != (int)OrientationType.None)
                 {
                     if (Cl_FindSphereHitSection.FindSphereHitSectionAllowableAngle(
                         transform,
@@ -251,45 +251,45 @@ public class FoucesSpeed : MonoBehaviour {
     /// </summary>
     public void CreatEffectsMIss(string Effnames)
     {
-        GameObject torstDess = Instantiate(Resources.Load("Prefabs/Effects/" + Effnames),
+        GameObject effect = Instantiate(Resources.Load("Prefabs/Effects/" + Effnames),
             transform.position,
             Quaternion.identity) as GameObject;
-        if (torstDess.GetComponent<DestoryItime>() == null)
+        if (effect.GetComponent<DestoryItime>() == null)
         {
-            torstDess.AddComponent<DestoryItime>();
+            effect.AddComponent<DestoryItime>();
         }
     }
     public GameObject CreatMoveEffects(string Effnames)
     {
-        GameObject torstDess = Instantiate(Resources.Load("Prefabs/Effects/" + Effnames),
+        GameObject effect = Instantiate(Resources.Load("Prefabs/Effects/" + Effnames),
             transform.position,
             Quaternion.identity) as GameObject;
-        if (torstDess.GetComponent<DestoryItime>() == null)
+        if (effect.GetComponent<DestoryItime>() == null)
         {
-            torstDess.AddComponent<DestoryItime>();
+            effect.AddComponent<DestoryItime>();
         }
-        return torstDess;
+        return effect;
     }
     public void CreatEffectsWinA(string Effnames,Vector3 forwad)
     {
-        GameObject torstDess = Instantiate(Resources.Load("Prefabs/Effects/" + Effnames),
+        GameObject effect = Instantiate(Resources.Load("Prefabs/Effects/" + Effnames),
             transform.position,
             Quaternion.identity) as GameObject;
-        torstDess.transform.forward = forwad;
-        if (torstDess.GetComponent<DestoryItime>() == null)
+        effect.transform.forward = forwad;
+        if (effect.GetComponent<DestoryItime>() == null)
         {
-            torstDess.AddComponent<DestoryItime>();
+            effect.AddComponent<DestoryItime>();
         }
     }
     public void CreatTextEffect(string Effnames,Vector3 forwad)
     {
-        GameObject torstDess = Instantiate(Resources.Load("Prefabs/Effects/" + Effnames),
+        GameObject effect = Instantiate(Resources.Load("Prefabs/Effects/" + Effnames),
            transform.position,
            Quaternion.identity) as GameObject;
-        torstDess.transform.forward = forwad;
-        if (torstDess.GetComponent<DestoryItime>() == null)
+        effect.transform.forward = forwad;
+        if (effect.GetComponent<DestoryItime>() == null)
         {
-            torstDess.AddComponent<DestoryItime>();
+            effect.AddComponent<DestoryItime>();
         }
     }
 
@@ -344,26 +344,26 @@ public class FoucesSpeed : MonoBehaviour {
     //加分
     public int ScoreT(ScoreType scoreType)
     {
-        int num = 0;
+        int points = 0;
         switch (scoreType)
         {
             case ScoreType.Average:
-                num = ParameterData.comboParamater;
+                points = ParameterData.comboParamater;
                 break;
             case ScoreType.Double:
-                num = ParameterData.comboParamater*2;
+                points = ParameterData.comboParamater*2;
                 break;
             case ScoreType.Deduction:
-                num = -1;
+                points = -1;
                 break;
             case ScoreType.MeetBomb:
-                num = -2;
+                points = -2;
                 break;
             default:
-                num = 0;
+                points = 0;
                 break;
         }
-        return num;
+        return points;
     }
 
 }
