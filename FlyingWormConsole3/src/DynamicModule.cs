@@ -158,48 +158,48 @@ public class DynamicModule : Singleton<DynamicModule>
         Vector3 PointPos =  Vector3.zero;
         switch (directionType)
         {
-            case 0:
+            case (int)OrientationType.None:
                 {
                     PointPos = tra.position;
                     break;
                 }
-            case 1:
+            case (int)OrientationType.Up:
                 {
                     PointPos = tra.position + tra.up * yOffset;
                     break;
                 }
 
-            case 2:
+            case (int)OrientationType.UpLeft:
                 {
                     PointPos = tra.position + tra.up * yOffset - tra.right * xOffset;
                     break;
                 }
-            case 3:
+            case (int)OrientationType.Left:
                 {
                     PointPos = tra.position - tra.right * xOffset;
                     break;
                 }
-            case 4:
+            case (int)OrientationType.DownLeft:
                 {
                     PointPos = tra.position - tra.up * yOffset - tra.right * xOffset;
                     break;
                 }
-            case 5:
+            case (int)OrientationType.Down:
                 {
                     PointPos = tra.position - tra.up * yOffset;
                     break;
                 }
-            case 6:
+            case (int)OrientationType.DownRight:
                 {
                     PointPos = tra.position - tra.up * yOffset + tra.right * xOffset;
                     break;
                 }
-            case 7:
+            case (int)OrientationType.Right:
                 {
                     PointPos = tra.position + tra.right * xOffset;
                     break;
                 }
-            case 8:
+            case (int)OrientationType.UpRight:
                 {
                     PointPos = tra.position + tra.up * yOffset + tra.right * xOffset;
                     break;
@@ -280,13 +280,13 @@ public class DynamicModule : Singleton<DynamicModule>
 
         }
 
-        GameObject graffPrefab = Instantiate(Resources.Load("Prefabs/Effects/ARMsputter"), PointPos, Quaternion.identity) as GameObject;
+        GameObject splashEffect = Instantiate(Resources.Load("Prefabs/Effects/ARMsputter"), PointPos, Quaternion.identity) as GameObject;
         // Child 4 of the splash prefab must have a ParticleSystemRenderer whose material has a
         // _Color0 property.
-        graffPrefab.transform.GetChild(4).GetComponent<ParticleSystemRenderer>().material.SetColor("_Color0", col);
-        if (graffPrefab.GetComponent<DestoryItime>() ==null)
+        splashEffect.transform.GetChild(4).GetComponent<ParticleSystemRenderer>().material.SetColor("_Color0", col);
+        if (splashEffect.GetComponent<DestoryItime>() ==null)
         {
-            graffPrefab.AddComponent<DestoryItime>();
+            splashEffect.AddComponent<DestoryItime>();
 
         }
         Singleton<BGSoundManager>.Instance.PlaySound(SoundType.AudioSplash);
