@@ -27,10 +27,10 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
 
         // All shared data is loaded in Awake, so other scripts reading ParameterData in Start see
         // it filled.
-        ReadJasonData();
+        ReadJsonData();
     }
 
-    private void ReadJasonData()
+    private void ReadJsonData()
     {
         print("kaishi duquushuhuju");
         // A failed read returns null, and JsonMapper is handed that null.
@@ -85,14 +85,14 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
     {
         foreach (ModelType md in Enum.GetValues(typeof(ModelType)))
         {
-            Transform mdType = CommonMeth.LoadBGModelType(md);
-            if (mdType != null)
+            Transform model = CommonMeth.LoadBGModelType(md);
+            if (model != null)
             {
-                m_allModels[md] = mdType;
+                m_allModels[md] = model;
             }
             else
             {
-                Debug.LogError("mdType null," + mdType);
+                Debug.LogError("mdType null," + model);
             }
         }
     }
@@ -166,22 +166,21 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
 
 
                 //Get the start time int rhythm
-                float StartTimeInt = StartId * ParameterData.timeCreat;
+                float RowStartTime = StartId * ParameterData.timeCreat;
 
                 //Singleton<BGSoundManager>.Instance.audiotime():当前时间播放时间
-                float Sarttime;
+                float LagTime;
 
                 // Gives how far the music is past the expected start of this row.
-                Sarttime = Singleton<BGSoundManager>.Instance.audiotime() - ParameterData.DelayTime - StartTimeInt;
+                LagTime = Singleton<BGSoundManager>.Instance.audiotime() - ParameterData.DelayTime - RowStartTime;
 
                 // Shortening the wait by the lag keeps spawns on the beat: with timeCreat 0.5 and
                 // a lag of 0.1, the wait is 0.4.
-                Starttime = ParameterData.timeCreat - Sarttime;
+                Starttime = ParameterData.timeCreat - LagTime;
                 yield return new WaitForSeconds(Starttime);  
                 StartId++;
                 // Each row starts a new coroutine, and the last row ends the game.
-                int CountID = ParameterData.rhythms.Count;
-                if (StartId < CountID)
+                if (StartId < ParameterData.rhythms.Count)
                 {
                     StartCoroutine("CraetModels");
                 }
@@ -225,8 +224,8 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
 
         Transform mdTran = null;
 
-        bool bomb = KnowModeltype(MdelType);
-        if (bomb == true)
+        bool canSpawn = KnowModeltype(MdelType);
+        if (canSpawn == true)
         {
             if (Singleton<BGOrientationManager>.Instance.m_orientationAll.ContainsKey((OrientationType)MdelOritation))
             {
@@ -289,41 +288,41 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
     /// </summary>
     public bool KnowModeltype(int MdelType)
     {
-        bool bb = false;
+        bool canSpawn = false;
         switch (MdelType)
         {
             case 3:
-                bb = true;
+                canSpawn = true;
                 break;
 
             case 9:
-                bb = false;
+                canSpawn = false;
                 break;
             default:
-                bb = true;
+                canSpawn = true;
                 break;
         }
-        return bb;
+        return canSpawn;
     }
 
 
     public ModelType KnowModelType(int MdelType, int MdelRes)
     {
         // Type 3 casts MdelRes straight to ModelType, so MdelRes must be a defined value.
-        ModelType mdtty = ModelType.Bomb;
+        ModelType modelType = ModelType.Bomb;
         switch (MdelType)
         {
             case 3:
-                mdtty = (ModelType)MdelRes;
+                modelType = (ModelType)MdelRes;
                 break;
             case 9:
-                mdtty = ModelType.Bomb;
+                modelType = ModelType.Bomb;
                 break;
             default:
-                mdtty = ModelType.ResourceBox;
+                modelType = ModelType.ResourceBox;
                 break;
         }
-        return mdtty;
+        return modelType;
     }
 
     public Transform CreatBuildModle(Transform trans, Vector3 pos)
@@ -331,8 +330,8 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
         Transform mdTran;
         // Passing trans.position is overridden by the next line, and the clone is always made
         // active.
-        mdTran = ((GameObject)GameObject.Instantiate(trans.gameObject, trans.position, Quaternion.identity)).transform;
-        mdTran.transform.position = pos;
+        mdTran = GameObject.Instantiate(trans.gameObject, trans.position, Quaternion.identity).transform;
+        mdTran.position = pos;
         mdTran.gameObject.SetActive(true);
         return mdTran;
     }
