@@ -9,15 +9,15 @@ public class TrailItem : MonoBehaviour
     int _pointCount = 20;
     private float Length = 5f;
 
-    Vector3 vec;
-    private Vector3[] vectortest;
+    Vector3 modulePos;
+    private Vector3[] pathPoints;
 
     public void Init(float time, Color col, Vector3 target)
     {
 
-        vec = Singleton<DynamicModule>.Instance.transform.position - new Vector3(0, 0, 0);
+        modulePos = Singleton<DynamicModule>.Instance.transform.position - new Vector3(0, 0, 0);
         // Normal of the plane through the DynamicModule position, the start and the target.
-        Vector3 cross = Vector3.Cross(target - vec, transform.position - vec);
+        Vector3 cross = Vector3.Cross(target - modulePos, transform.position - modulePos);
 
         // Turning the start-to-target direction 90° about that normal gives a sideways direction
         // within the plane.
@@ -27,10 +27,10 @@ public class TrailItem : MonoBehaviour
         // The control point is the midpoint pushed Length units sideways, which bows the path.
         Vector3 pos = transform.position + (target - transform.position) * 0.5f + Vector3.Normalize(offset) * Length;
 
-        vectortest = GetCubicBeizerList(transform.position, pos, target, _pointCount);
+        pathPoints = GetCubicBeizerList(transform.position, pos, target, _pointCount);
 
         Hashtable hashTable = new Hashtable();
-        hashTable.Add("path", vectortest);
+        hashTable.Add("path", pathPoints);
         hashTable.Add("time", time);
         hashTable.Add("oncomplete", "DestroySelf");
         hashTable.Add("easetype", iTween.EaseType.linear);
@@ -51,8 +51,7 @@ public class TrailItem : MonoBehaviour
         // end. With 20 points the step is 0.05. A count of 0 gives an empty path.
         for (int i = 1; i <= segmentNum; i++)
         {
-            Vector3 point = CalculateCubicBezierPoint(i / (float)segmentNum, startPoint, controlPoint, endPoint);
-            path[i - 1] = point;
+            path[i - 1] = CalculateQuadraticBezierPoint(i / (float)segmentNum, startPoint, controlPoint, endPoint);
         }
 
         return path;
@@ -67,7 +66,7 @@ public class TrailItem : MonoBehaviour
     /// <param name="p1">起始点出射方向的点</param>
     /// <param name="p2">终点</param>
     /// <returns>贝塞尔曲线上的某个点</returns>
-    private static Vector3 CalculateCubicBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
+    private static Vector3 CalculateQuadraticBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
     {
         float u = 1 - t;
         float tt = t * t;
