@@ -188,7 +188,7 @@ public class GameController : MonoBehaviour
                 // ModuleType counts from 1, so type 1 maps to Models[0]. The orientation value is
                 // read but not used.
                 type =ParameterData.modules[i].ModuleType - 1;
-                orientation =(int) ParameterData.modules[i].Orientation;
+                orientation =ParameterData.modules[i].Orientation;
             }
 
         }
