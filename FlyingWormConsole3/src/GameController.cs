@@ -39,10 +39,10 @@ public class GameController : MonoBehaviour
         // sees the change.
         ParameterData.modules = JsonMapper.ToObject<List<Module>>(reader);
 
-        JsonReader reader2 = new JsonReader(File.ReadAllText(Application.dataPath + "/StreamingAssets/Rhythm.json"));
-        print(reader2.ToString());
+        JsonReader rhythmReader = new JsonReader(File.ReadAllText(Application.dataPath + "/StreamingAssets/Rhythm.json"));
+        print(rhythmReader.ToString());
 
-        ParameterData.rhythms = JsonMapper.ToObject<List<Rhythm>>(reader2);
+        ParameterData.rhythms = JsonMapper.ToObject<List<Rhythm>>(rhythmReader);
     }
 
     private void OnGUI()
