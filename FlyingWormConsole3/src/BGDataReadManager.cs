@@ -50,9 +50,9 @@ public class BGDataReadManager : Singleton<BGDataReadManager>
     {
         path1 = Application.streamingAssetsPath + "/";
         // The file name is the folder, then the song name joined directly with the difficulty.
-        string MusicUrl1 = ParameterData.filebao + "/" + ParameterData.songNameJson + ParameterData.difficaut;
-        ParameterData.rhythms = JsonMapper.ToObject<List<Rhythm>>(GetTextForStreamingAssets(MusicUrl1));
-        print(MusicUrl1 + "：+++++" + "ParameterData.rhythms:" + ParameterData.rhythms.Count);
+        string RhythmFile = ParameterData.filebao + "/" + ParameterData.songNameJson + ParameterData.difficaut;
+        ParameterData.rhythms = JsonMapper.ToObject<List<Rhythm>>(GetTextForStreamingAssets(RhythmFile));
+        print(RhythmFile + "：+++++" + "ParameterData.rhythms:" + ParameterData.rhythms.Count);
     }
 
     /// <summary>
