@@ -39,10 +39,10 @@ public class GameController : MonoBehaviour
         // sees the change.
         ParameterData.modules = JsonMapper.ToObject<List<Module>>(reader);
 
-        JsonReader reader2 = new JsonReader(File.ReadAllText(Application.dataPath + "/StreamingAssets/Rhythm.json"));
-        print(reader2.ToString());
+        JsonReader rhythmReader = new JsonReader(File.ReadAllText(Application.dataPath + "/StreamingAssets/Rhythm.json"));
+        print(rhythmReader.ToString());
 
-        ParameterData.rhythms = JsonMapper.ToObject<List<Rhythm>>(reader2);
+        ParameterData.rhythms = JsonMapper.ToObject<List<Rhythm>>(rhythmReader);
     }
 
     private void OnGUI()
@@ -188,7 +188,7 @@ public class GameController : MonoBehaviour
                 // ModuleType counts from 1, so type 1 maps to Models[0]. The orientation value is
                 // read but not used.
                 type =ParameterData.modules[i].ModuleType - 1;
-                orientation =(int) ParameterData.modules[i].Orientation;
+                orientation =ParameterData.modules[i].Orientation;
             }
 
         }
