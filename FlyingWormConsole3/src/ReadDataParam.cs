@@ -15,7 +15,7 @@ public class ReadDataParam : MonoBehaviour
 
     private void Awake()
     {
-        ReadJasonData();
+        ReadJsonData();
     }
 
     // Use this for initialization
@@ -25,12 +25,12 @@ public class ReadDataParam : MonoBehaviour
         if (ParameterData.modules.Count < 0)
         {
            
-            ReadJasonData();
+            ReadJsonData();
         }
 
     }
 
-    public void ReadJasonData()
+    public void ReadJsonData()
     {
        // Throws if the file is missing, because the file is read straight from the path with no
        // check.
