@@ -152,9 +152,9 @@ public class MotionTests
     }
 
     [Fact]
-    public void ItwenPathtestRunsItsPathAtSpeedFourAndFStopsIt()
+    public void iTweenPathtestRunsItsPathAtSpeedFourAndFStopsIt()
     {
-        ItwenPathtest path = Place<ItwenPathtest>(new Vector3(0, 0, 10));
+        iTweenPathtest path = Place<iTweenPathtest>(new Vector3(0, 0, 10));
         Host.Run(1f);
         Assert.InRange(path.transform.position.z, 6f, 6.3f);
         Host.Press(KeyCode.F);

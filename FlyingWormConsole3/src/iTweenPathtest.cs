@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-public class ItwenPathtest : MonoBehaviour
+public class iTweenPathtest : MonoBehaviour
 {
 
     public Vector3 MIddlePos;
