@@ -660,8 +660,8 @@ namespace HVRCORE
                         m_text.GetComponent<TextMesh>().text = m_version + "\n Submit:" + subFPS + "\n SecRender:" + secondRenderFPS;
                     }
                     // Glasses is not stable，TextMesh moving up and down violently.
-                    m_text.transform.position = HVRLayoutCore.m_CamCtrObj.transform.position + /**结果右方20米**/20f * HVRLayoutCore.m_CamCtrObj.transform.right + /**结果上方40米**/40f * HVRLayoutCore.m_CamCtrObj.transform.up + /**结果前方100米**/100f * HVRLayoutCore.m_CamCtrObj.transform.forward;
-                    m_text.transform.rotation = HVRLayoutCore.m_CamCtrObj.transform.rotation;
+                    m_text.transform.position = HVRLayoutCore.m_CamCtrObj.position + /**结果右方20米**/20f * HVRLayoutCore.m_CamCtrObj.right + /**结果上方40米**/40f * HVRLayoutCore.m_CamCtrObj.up + /**结果前方100米**/100f * HVRLayoutCore.m_CamCtrObj.forward;
+                    m_text.transform.rotation = HVRLayoutCore.m_CamCtrObj.rotation;
                 }
 
                 // 显示FPS GUI信息
