@@ -490,12 +490,12 @@ namespace HVRCORE
         {
             // Takes the digits of the first component of the Unity version. If parsing fails, it
             // assumes 2017.
-            string[] Version = Application.unityVersion.Split('.');
-            string intReg = Regex.Replace(Version[0], @"[^0-9]+", "");
+            string[] versionParts = Application.unityVersion.Split('.');
+            string majorDigits = Regex.Replace(versionParts[0], @"[^0-9]+", "");
             int version;
             try
             {
-                version = int.Parse(intReg);
+                version = int.Parse(majorDigits);
             }
             catch (Exception e)
             {
