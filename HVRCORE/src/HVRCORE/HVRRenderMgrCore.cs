@@ -14,8 +14,8 @@ namespace HVRCORE
         private static readonly string TAG = "Unity_HVRRenderMgrCore";
         private static bool m_bNativeInit = false;
         private int m_ResolutionUIX = 512;
-        private int m_Width = 1080;
-        private int m_Height = 1080;
+        private int m_Width = m_ResolutionX;
+        private int m_Height = m_ResolutionY;
         private const int m_ResolutionX = 1080;
         private const int m_ResolutionY = 1080;
         private const int m_BufferSize = 6;
