@@ -14,8 +14,8 @@ namespace HVRCORE
         private static readonly string TAG = "Unity_HVRRenderMgrCore";
         private static bool m_bNativeInit = false;
         private int m_ResolutionUIX = 512;
-        private int m_Width = 1080;
-        private int m_Height = 1080;
+        private int m_Width = m_ResolutionX;
+        private int m_Height = m_ResolutionY;
         private const int m_ResolutionX = 1080;
         private const int m_ResolutionY = 1080;
         private const int m_BufferSize = 6;
@@ -490,12 +490,12 @@ namespace HVRCORE
         {
             // Takes the digits of the first component of the Unity version. If parsing fails, it
             // assumes 2017.
-            string[] Version = Application.unityVersion.Split('.');
-            string intReg = Regex.Replace(Version[0], @"[^0-9]+", "");
+            string[] versionParts = Application.unityVersion.Split('.');
+            string majorDigits = Regex.Replace(versionParts[0], @"[^0-9]+", "");
             int version;
             try
             {
-                version = int.Parse(intReg);
+                version = int.Parse(majorDigits);
             }
             catch (Exception e)
             {
@@ -660,8 +660,8 @@ namespace HVRCORE
                         m_text.GetComponent<TextMesh>().text = m_version + "\n Submit:" + subFPS + "\n SecRender:" + secondRenderFPS;
                     }
                     // Glasses is not stable，TextMesh moving up and down violently.
-                    m_text.transform.position = HVRLayoutCore.m_CamCtrObj.transform.position + /**结果右方20米**/20f * HVRLayoutCore.m_CamCtrObj.transform.right + /**结果上方40米**/40f * HVRLayoutCore.m_CamCtrObj.transform.up + /**结果前方100米**/100f * HVRLayoutCore.m_CamCtrObj.transform.forward;
-                    m_text.transform.rotation = HVRLayoutCore.m_CamCtrObj.transform.rotation;
+                    m_text.transform.position = HVRLayoutCore.m_CamCtrObj.position + /**结果右方20米**/20f * HVRLayoutCore.m_CamCtrObj.right + /**结果上方40米**/40f * HVRLayoutCore.m_CamCtrObj.up + /**结果前方100米**/100f * HVRLayoutCore.m_CamCtrObj.forward;
+                    m_text.transform.rotation = HVRLayoutCore.m_CamCtrObj.rotation;
                 }
 
                 // 显示FPS GUI信息
